@@ -1,0 +1,3 @@
+public class BuffDataBase : ConfigDataBase<BuffConfigTable, BuffConfig>
+{
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A row of a config table, found by its Id.
+/// </summary>
+public class ConfigBase
+{
+    public int Id;
+}

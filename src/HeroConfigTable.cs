@@ -1,0 +1,3 @@
+public class HeroConfigTable : ConfigTable<HeroConfig>
+{
+}

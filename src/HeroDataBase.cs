@@ -1,0 +1,3 @@
+public class HeroDataBase : ConfigDataBase<HeroConfigTable, HeroConfig>
+{
+}

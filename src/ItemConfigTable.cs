@@ -1,0 +1,3 @@
+public class ItemConfigTable : ConfigTable<ItemConfig>
+{
+}

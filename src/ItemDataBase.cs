@@ -1,0 +1,3 @@
+public class ItemDataBase : ConfigDataBase<ItemConfigTable, ItemConfig>
+{
+}

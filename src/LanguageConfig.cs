@@ -1,0 +1,4 @@
+public class LanguageConfig : ConfigBase
+{
+    public string Text;
+}

@@ -1,0 +1,3 @@
+public class SceneDataBase : ConfigDataBase<SceneConfigTable, SceneConfig>
+{
+}

@@ -1,0 +1,3 @@
+public class SkillDataBase : ConfigDataBase<SkillConfigTable, SkillConfig>
+{
+}

@@ -1,0 +1,3 @@
+public class WeaponSuitDataBase : ConfigDataBase<WeaponSuitConfigTable, WeaponSuitConfig>
+{
+}
