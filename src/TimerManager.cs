@@ -18,15 +18,17 @@ public class TimerManager : Singleton<TimerManager>
         return timer;
     }
 
+    /// <summary>
+    /// Removes the oldest timer with this callback: a callback made twice from one lambda is equal
+    /// to the other, and each of its timers disposes only itself.
+    /// </summary>
     public void Dispose(TimerTickCallback callback)
     {
-        for (int i = m_listTimer.Count - 1; i >= 0; i--)
+        Timer timer = m_listTimer.Find(t => t.onTimerTick == callback);
+        if (timer != null)
         {
-            if (m_listTimer[i].onTimerTick == callback)
-            {
-                m_listTimer[i].disposed = true;
-                m_listTimer.RemoveAt(i);
-            }
+            timer.disposed = true;
+            m_listTimer.Remove(timer);
         }
     }
 
