@@ -69,7 +69,7 @@ public class EmailUI: UILogicBase
 
         SmtpClient sc = new
 
-        SmtpClient("smtp.qq.com");        //指定发送方所使用的邮箱的smtp邮件服务器 
+        SmtpClient(GlobalVariable.FeedbackSmtpHost, GlobalVariable.FeedbackSmtpPort);        //指定发送方所使用的邮箱的smtp邮件服务器 
 
         sc.Credentials = new NetworkCredential("feedback@mailbox.example", "YOUR_SMTP_PASSWORD");  //指定登录服务器的用户名和口令 
 

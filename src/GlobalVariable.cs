@@ -1,3 +1,5 @@
+using System;
+
 public class GlobalVariable
 {
     /// <summary>
@@ -9,4 +11,11 @@ public class GlobalVariable
     /// The depends file in the data folder that DependResourceManager reads.
     /// </summary>
     public static string Resource_AssetBundle_Depends_Name = "ResDepends.txt";
+
+    /// <summary>
+    /// The SMTP server that feedback mail goes to: FEEDBACK_SMTP_HOST and FEEDBACK_SMTP_PORT in
+    /// the environment, smtp.qq.com and SmtpClient's port 25 when they are unset.
+    /// </summary>
+    public static string FeedbackSmtpHost = Environment.GetEnvironmentVariable("FEEDBACK_SMTP_HOST") ?? "smtp.qq.com";
+    public static int FeedbackSmtpPort = int.Parse(Environment.GetEnvironmentVariable("FEEDBACK_SMTP_PORT") ?? "25");
 }
