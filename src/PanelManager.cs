@@ -66,6 +66,9 @@ public class PanelManager : Singleton<PanelManager>
             root = new GameObject("UIRoot");
             new GameObject("Panel").transform.parent = root.transform;
             new GameObject("TipPanel").transform.parent = root.transform;
+            // As NGUI's UIRoot: the UI's 720 units fill the camera's 2 world units, so a move in
+            // world units (Translate) covers 360 UI units.
+            root.transform.localScale = Vector3.one * (2f / 720f);
         }
         return GameObject.Find(path).transform;
     }
