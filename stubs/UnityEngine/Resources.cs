@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.Resources and the assets it loads, read from the Resources folder that
 // the build copies beside the program. A .prefab file is a view in plain text, one node a line:
 // its path under the root ("." for the root) and the names of its components; a "!" before the
-// path saves that node inactive. It loads as a GameObject asset that Instantiate copies into the
+// path saves that node inactive. A component may carry the values a prefab saves for its number
+// fields, as "TweenAlpha:from=1,to=0". It loads as a GameObject asset that Instantiate copies into the
 // scene. Text and data files load as TextAsset, images as Texture (or Sprite), sounds as AudioClip.
 using System;
 using System.Collections.Generic;
@@ -171,7 +172,16 @@ namespace UnityEngine
                 node.SetActive(active);
                 for (int i = 1; i < parts.Length; i++)
                 {
-                    node.AddComponent(FindType(parts[i]));
+                    string[] saved = parts[i].Split(':');
+                    Component c = node.AddComponent(FindType(saved[0]));
+                    for (int j = 1; j < saved.Length; j++)
+                    {
+                        foreach (string pair in saved[j].Split(','))
+                        {
+                            string[] kv = pair.Split('=');
+                            c.GetType().GetField(kv[0]).SetValue(c, float.Parse(kv[1], System.Globalization.CultureInfo.InvariantCulture));
+                        }
+                    }
                 }
             }
             return rootObject;
