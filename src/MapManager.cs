@@ -118,9 +118,8 @@ public class MapManager : Singleton<MapManager>
         {//超出边界
             return;
         }
-        // This second check compares x with the column count and y with the row count, so on a
-        // non-square map only the smaller square is writable.
-        if (x >= map_data.GetLength(1) || y >= map_data.GetLength(0))
+        // x is the row and y the column, checked against the array itself.
+        if (x >= map_data.GetLength(0) || y >= map_data.GetLength(1))
         {
             Debug.LogError("UpdateMapData error  x="+x+"   y="+y);
             return;
@@ -200,6 +199,16 @@ public class MapManager : Singleton<MapManager>
     public void TouchMapTiled(Vector3 touchpos)
     {
         TouchMapTiled(new Vector2(touchpos.x, touchpos.y));
+    }
+
+    /// <summary>
+    /// 记下点击到的地图格子
+    /// </summary>
+    public void TouchMapTiled(Vector2 touchpos)
+    {
+        Vector2 tiled = GetMapTiledPosByTouchpos(touchpos);
+        lasttx = (int)tiled.x;
+        lastty = (int)tiled.y;
     }
 
     /// <summary>

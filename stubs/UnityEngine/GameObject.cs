@@ -174,7 +174,9 @@ namespace UnityEngine
                     Transform t = root.transform.Find(path.Substring(slash + 1));
                     found = t == null ? null : t.gameObject;
                 }
-                if (found != null && found.activeInHierarchy)
+                // As in Unity, a path needs only its root to be active: the nodes under it are
+                // found inactive too (templates hidden under an inactive parent).
+                if (found != null && (slash < 0 ? found.activeInHierarchy : root.activeInHierarchy))
                 {
                     return found;
                 }
