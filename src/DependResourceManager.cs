@@ -87,7 +87,7 @@ public class DependResourceManager : Singleton<DependResourceManager>
                 }
                 
                 string[] strValues = null;
-                if (values != null)
+                if (!string.IsNullOrEmpty(values))
                 {
                     strValues = values.Split('#');
                 }
