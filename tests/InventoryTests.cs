@@ -1,0 +1,142 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Items from the item table (Width x Height): 1 is 1x1, 2 is 2x1, 3 is 1x3, 4 is 2x3, 5 is 2x2;
+/// 3, 4 and 5 are equipment (Type 1).
+/// </summary>
+public class InventoryTests
+{
+    private static readonly PackageLogic package = PackageLogic.Instance;
+
+    /// <summary>Runs the test on a grid filled as given and puts the game's grid back after.</summary>
+    private static void WithGrid(int fill, Action test)
+    {
+        TestGame.Start();
+        int[] saved = (int[])package.Data.Clone();
+        Array.Fill(package.Data, fill);
+        try
+        {
+            test();
+        }
+        finally
+        {
+            Array.Copy(saved, package.Data, saved.Length);
+        }
+    }
+
+    [Fact]
+    public void AddItemGetStartPosPlacesItemsOfSeveralSizesInReadingOrder()
+    {
+        WithGrid(0, () =>
+        {
+            Assert.Equal(0, package.AddItemGetStartPos(4));
+            Assert.Equal(2, package.AddItemGetStartPos(3));
+            Assert.Equal(3, package.AddItemGetStartPos(2));
+            Assert.Equal(5, package.AddItemGetStartPos(5));
+            Assert.Equal(7, package.AddItemGetStartPos(1));
+            Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 0, 1, 1, 0, 1, 1, 1, 0, 0, 0, 0, 0 }, package.Data[..24]);
+        });
+    }
+
+    [Fact]
+    public void CouldAddItemNeedsRoomForTheWholeItemAndAFullGridRefuses()
+    {
+        WithGrid(1, () =>
+        {
+            // A hole of one column at the right edge, rows 4 to 6.
+            package.Data[39] = package.Data[47] = package.Data[55] = 0;
+            Assert.True(package.CouldAddItem(1));
+            Assert.True(package.CouldAddItem(3));
+            Assert.False(package.CouldAddItem(2));
+            Assert.False(package.CouldAddItem(5));
+            Assert.Equal(-1, package.AddItemGetStartPos(5));
+
+            Assert.Equal(39, package.AddItemGetStartPos(3));
+            Assert.False(package.CouldAddItem(1));
+            Assert.Equal(-1, package.AddItemGetStartPos(1));
+        });
+    }
+
+    [Fact]
+    public void ChangeItemPosMovesAnItemAndCouldAddItemByPosChecksTheBlockThere()
+    {
+        WithGrid(0, () =>
+        {
+            package.ChangeItemPos(4, -1, 0);
+            Assert.False(package.CouldAddItemByPos(5, 1));
+            Assert.True(package.CouldAddItemByPos(5, 2));
+            Assert.False(package.CouldAddItemByPos(5, 7));
+            Assert.False(package.CouldAddItemByPos(3, 40));
+
+            package.ChangeItemPos(4, 0, 2);
+            Assert.True(package.CouldAddItemByPos(5, 0));
+            Assert.False(package.CouldAddItemByPos(1, 19));
+            Assert.Equal(6, Array.FindAll(package.Data, c => c == 1).Length);
+        });
+    }
+
+    [Fact]
+    public void EquipIconAndSpritePathsFollowTheItemKind()
+    {
+        TestGame.Start();
+        Assert.Equal("huanzhuang/wuqi/icon/wuqi1", UIToolsFunc.GetEquipIcon(3));
+        Assert.Equal("huanzhuang/jiezhi/icon/pifeng1", UIToolsFunc.GetEquipIcon(4));
+        Assert.Equal("", UIToolsFunc.GetEquipIcon(1));
+        Assert.Equal("huanzhuang/toukui/sprite/wuqi1", UIToolsFunc.GetEquipSprite(3));
+        Assert.Equal("huanzhuang/yifu/sprite/item1_texturepkg", UIToolsFunc.GetEquipSprite(1));
+    }
+
+    [Fact]
+    public void SetItemIconSizesEquipmentByKindAndLoadsOtherItemsThroughThePanel()
+    {
+        TestGame.Start();
+        GameObject go = new GameObject("icon");
+        UITexture texture = go.AddComponent<UITexture>();
+        UIMonoBehaviourBase mono = go.AddComponent<UIMonoBehaviourBase>();
+        try
+        {
+            UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(4));
+            Assert.Equal((120, 180), (texture.width, texture.height));
+            Assert.Same(Resources.Load<Texture>("zhuangbei/UI/pifeng1"), texture.mainTexture);
+            UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(5));
+            Assert.Equal((160, 160), (texture.width, texture.height));
+            UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(3));
+            Assert.Equal((70, 210), (texture.width, texture.height));
+
+            texture.mainTexture = null;
+            UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(2));
+            Assert.Equal((160, 80), (texture.width, texture.height));
+            EngineLoop.RunFrame();
+            Assert.Equal("item2_texturepkg", texture.mainTexture.name);
+        }
+        finally
+        {
+            ResourceManager.Instance.ReleaseResource("item2_texturepkg");
+            UnityEngine.Object.Destroy(go);
+            EngineLoop.RunFrame();
+        }
+    }
+
+    [Fact]
+    public void SetEquipIconShowsTheIconOfTheEquipment()
+    {
+        TestGame.Start();
+        GameObject go = new GameObject("equip");
+        UITexture texture = go.AddComponent<UITexture>();
+        try
+        {
+            UIToolsFunc.SetEquipIcon(texture, 3);
+            Assert.NotNull(texture.mainTexture);
+            Assert.Same(Resources.Load<Texture>("huanzhuang/wuqi/icon/wuqi1"), texture.mainTexture);
+            UIToolsFunc.SetEquipIcon(go, 4);
+            Assert.Same(Resources.Load<Texture>("huanzhuang/jiezhi/icon/pifeng1"), texture.mainTexture);
+        }
+        finally
+        {
+            UnityEngine.Object.Destroy(go);
+            EngineLoop.RunFrame();
+        }
+    }
+}
