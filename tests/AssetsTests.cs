@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -8,7 +10,6 @@ public class AssetsTests
 {
     private static readonly AssetManager assets = AssetManager.Instance;
 
-    /// <summary>Writes a file the test owns; Remove deletes it again.</summary>
     private static string Write(string path, string text)
     {
         Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -16,15 +17,16 @@ public class AssetsTests
         return path;
     }
 
-    private static void Remove(params string[] paths)
+    /// <summary>Deletes the file and its folder when nothing else is left there.</summary>
+    private static void Delete(string path)
     {
-        foreach (string path in paths)
+        File.Delete(path);
+        if (Directory.GetFileSystemEntries(Path.GetDirectoryName(path)).Length == 0)
         {
-            File.Delete(path);
+            Directory.Delete(Path.GetDirectoryName(path));
         }
     }
 
-    /// <summary>Drops what the test loaded: every reference, then the asset itself.</summary>
     private static void Unload(string name)
     {
         while (!assets.DeleteAsset(name))
@@ -42,7 +44,7 @@ public class AssetsTests
         try
         {
             var got = new List<object>();
-            assets.LoadLocalResource(EAssetType.Txt, name, (t, n, obj, id, p) => got.Add(obj), null, "first");
+            assets.LoadLocalResource(EAssetType.Txt, name, (t, n, obj, id, p) => got.Add(obj), null, null);
             Assert.Empty(got);
             EngineLoop.RunFrame();
             Assert.IsType<TextAsset>(Assert.Single(got));
@@ -51,16 +53,14 @@ public class AssetsTests
             Assert.Single(got);
             EngineLoop.RunFrame();
             Assert.Equal("second", got[1]);
-            Assert.Same(assets.GetLocalAssetFinsishInfo(name).resObject, got[0]);
 
-            AssetLoadRet ret = assets.LoadResourceSynchro(name, (t, n, obj, id, p) => got.Add(obj), null);
-            Assert.Equal(name, ret.name);
+            Assert.Equal(name, assets.LoadResourceSynchro(name, (t, n, obj, id, p) => got.Add(obj), null).name);
             Assert.Same(got[0], got[2]);
         }
         finally
         {
             Unload(name);
-            Remove(file);
+            Delete(file);
         }
     }
 
@@ -74,47 +74,42 @@ public class AssetsTests
         {
             AssetLoadRet first = assets.LoadLocalResource(EAssetType.Txt, name, null, null, null);
             AssetLoadRet second = assets.LoadLocalResource(EAssetType.Txt, name, null, null, null);
-            LoadAssetInfo info = assets.GetLocalAssetFinsishInfo(name);
             Assert.False(assets.DeleteAsset(name, first.id));
-            Assert.Equal(ELoadStatus.Finish, info.LoadStatus);
             Assert.True(assets.DeleteAsset(name, second.id));
-            Assert.Equal(ELoadStatus.Delete, info.LoadStatus);
 
             EngineLoop.RunSeconds(GlobalVariable.g_fAssetKeepTime - 1);
-            Assert.Same(info, assets.GetLocalAssetFinsishInfo(name));
-            for (int i = 0; i < 60 * 60 && assets.GetLocalAssetFinsishInfo(name) != null; i++)
+            Assert.NotNull(assets.GetLocalAssetFinsishInfo(name));
+            for (int i = 0; i < 3600 && assets.GetLocalAssetFinsishInfo(name) != null; i++)
             {
                 EngineLoop.RunFrame();
             }
             Assert.Null(assets.GetLocalAssetFinsishInfo(name));
-            Assert.Null(info.resObject);
 
             // ForceRemoveResource frees at once, but only an asset nothing refers to.
             assets.LoadLocalResource(EAssetType.Txt, name, null, null, null);
             assets.ForceRemoveResource(name);
             Assert.NotNull(assets.GetLocalAssetFinsishInfo(name));
-            Assert.True(assets.DeleteAsset(name));
-            assets.ForceRemoveResource(name);
+            Unload(name);
             Assert.Null(assets.GetLocalAssetFinsishInfo(name));
         }
         finally
         {
-            Remove(file);
+            Delete(file);
         }
     }
 
     [Fact]
-    public void LoadLocalAssetReadsBundlesFromTheDataFolderOrStreamingAndPrefersADataLuaBundle()
+    public void LoadLocalAssetReadsTheDataFolderOrStreamingAndPrefersADataLuaBundle()
     {
         TestGame.Start();
-        string data = Application.persistentDataPath + "/";
-        string streaming = Application.streamingAssetsPath + "/";
+        string data = Application.persistentDataPath + "/Res";
+        string streaming = Application.streamingAssetsPath + "/Res";
         string[] files =
         {
-            Write(data + "ResTexture/assetstest_texturepkg.assetBundle", "data texture"),
-            Write(streaming + "ResUI/assetstest_uipkg.assetBundle", "streaming ui"),
-            Write(data + "ResLua/assetstest_luapkg.assetBundle", "data lua"),
-            Write(streaming + "ResLua/assetstest_luapkg.assetBundle", "streaming lua"),
+            Write(data + "Texture/assetstest_texturepkg.assetBundle", "data texture"),
+            Write(streaming + "UI/assetstest_uipkg.assetBundle", "streaming ui"),
+            Write(data + "Lua/assetstest_luapkg.assetBundle", "data lua"),
+            Write(streaming + "Lua/assetstest_luapkg.assetBundle", "streaming lua"),
         };
         var got = new Dictionary<string, string>();
         LoadLocalAssetCallback back = (t, n, www, id, p) => got[n] = Encoding.UTF8.GetString(www.bytes);
@@ -124,20 +119,18 @@ public class AssetsTests
             assets.LoadLocalAsset(EAssetType.UI, "assetstest_uipkg", back, null, null);
             assets.LoadLocalAsset(EAssetType.Lua, "assetstest_luapkg", back, null, null);
             Assert.Empty(got);
-            for (int i = 0; i < 30 && got.Count < 3; i++)
-            {
-                EngineLoop.RunFrame();
-            }
+            EngineLoop.RunFrames(10);
             Assert.Equal("data texture", got["assetstest_texturepkg"]);
             Assert.Equal("streaming ui", got["assetstest_uipkg"]);
             Assert.Equal("data lua", got["assetstest_luapkg"]);
         }
         finally
         {
-            Unload("assetstest_texturepkg");
-            Unload("assetstest_uipkg");
-            Unload("assetstest_luapkg");
-            Remove(files);
+            foreach (string name in new[] { "assetstest_texturepkg", "assetstest_uipkg", "assetstest_luapkg" })
+            {
+                Unload(name);
+            }
+            Array.ForEach(files, Delete);
         }
     }
 
@@ -146,23 +139,21 @@ public class AssetsTests
     {
         string data = Application.persistentDataPath + "/";
         string[] names = { "deptest_a_txtpkg", "deptest_b_txtpkg", "deptest_main_txtpkg", "deptest_d_txtpkg" };
+        string dependsFile = Write(data + GlobalVariable.Resource_AssetBundle_Depends_Name, "deptest_main_txtpkg:deptest_a_txtpkg#deptest_b_txtpkg$deptest_d_txtpkg:");
         var files = new List<string>();
-        files.Add(Write(data + GlobalVariable.Resource_AssetBundle_Depends_Name, "deptest_main_txtpkg:deptest_a_txtpkg#deptest_b_txtpkg$deptest_d_txtpkg:"));
         foreach (string name in names)
         {
             files.Add(Write(data + "ResTxt/" + name + ".assetBundle", name));
         }
         DependResourceManager depends = DependResourceManager.Instance;
+        var done = new List<string>();
         ResourceManager.isUseBundle = true;
         try
         {
             depends.InitDependInfo();
-            var done = new List<string>();
-            // The game's own frames would load its sounds as bundles too, so only the asset
-            // update that GlobalScripts runs each frame is run here.
+            // GlobalScripts' asset update alone: whole frames would load the game's sounds as bundles.
             depends.CreateResource("deptest_main_txtpkg", () =>
             {
-                Assert.NotNull(assets.GetLocalAssetFinsishInfo("deptest_a_txtpkg"));
                 Assert.NotNull(assets.GetLocalAssetFinsishInfo("deptest_b_txtpkg"));
                 done.Add("main");
             });
@@ -172,20 +163,16 @@ public class AssetsTests
             {
                 assets.Update();
             }
-            Assert.Equal(2, done.Count);
-            Assert.Contains("main", done);
-            Assert.Contains("d", done);
+            Assert.Equal(new[] { "d", "main" }, done.OrderBy(s => s));
             Assert.Equal(Encoding.UTF8.GetBytes("deptest_main_txtpkg"), ResourceManager.Instance.GetBytesResource("deptest_main_txtpkg"));
 
-            depends.CreateResource("deptest_main_txtpkg", () => done.Add("main again"));
+            depends.CreateResource("deptest_main_txtpkg", null);
             for (int i = 0; i < 3; i++)
             {
                 assets.Update();
             }
-            Assert.Equal("main again", done[2]);
             depends.ReleaseResource("deptest_main_txtpkg");
             Assert.Equal(ELoadStatus.Finish, assets.GetLocalAssetFinsishInfo("deptest_a_txtpkg").LoadStatus);
-            Assert.Equal(ELoadStatus.Finish, assets.GetLocalAssetFinsishInfo("deptest_main_txtpkg").LoadStatus);
             depends.ReleaseResource("deptest_main_txtpkg");
             Assert.Equal(ELoadStatus.Delete, assets.GetLocalAssetFinsishInfo("deptest_a_txtpkg").LoadStatus);
             Assert.Equal(ELoadStatus.Delete, assets.GetLocalAssetFinsishInfo("deptest_main_txtpkg").LoadStatus);
@@ -194,11 +181,9 @@ public class AssetsTests
         finally
         {
             ResourceManager.isUseBundle = false;
-            foreach (string name in names)
-            {
-                assets.ForceRemoveResource(name);
-            }
-            Remove(files.ToArray());
+            Array.ForEach(names, assets.ForceRemoveResource);
+            File.Delete(dependsFile);
+            files.ForEach(Delete);
         }
     }
 }

@@ -9,26 +9,20 @@ public class ComponentsTests
         GameObject go = new GameObject("press");
         int fired = 0;
         go.AddComponent<LangPressMono>().action = o => fired++;
-        try
-        {
-            EngineLoop.RunFrame();
-            UICamera.Notify(go, "OnPress", true);
-            EngineLoop.RunSeconds(0.5f);
-            UICamera.Notify(go, "OnPress", false);
-            EngineLoop.RunSeconds(1f);
-            Assert.Equal(0, fired);
+        EngineLoop.RunFrame();
+        UICamera.Notify(go, "OnPress", true);
+        EngineLoop.RunSeconds(0.5f);
+        UICamera.Notify(go, "OnPress", false);
+        EngineLoop.RunSeconds(1f);
+        Assert.Equal(0, fired);
 
-            UICamera.Notify(go, "OnPress", true);
-            EngineLoop.RunSeconds(1.1f);
-            Assert.Equal(1, fired);
-            EngineLoop.RunSeconds(1.1f);
-            Assert.Equal(1, fired);
-        }
-        finally
-        {
-            Object.Destroy(go);
-            EngineLoop.RunFrame();
-        }
+        UICamera.Notify(go, "OnPress", true);
+        EngineLoop.RunSeconds(1.1f);
+        Assert.Equal(1, fired);
+        EngineLoop.RunSeconds(1.1f);
+        Assert.Equal(1, fired);
+        Object.Destroy(go);
+        EngineLoop.RunFrame();
     }
 
     [Fact]
@@ -40,18 +34,12 @@ public class ComponentsTests
         UISprite target = go.AddComponent<UISprite>();
         target.fillAmount = 0.5f;
         go.AddComponent<HPEffect>().target = target;
-        try
-        {
-            EngineLoop.RunFrames(10);
-            Assert.InRange(bar.fillAmount, 0.85f, 0.95f);
-            EngineLoop.RunFrames(60);
-            Assert.Equal(0.5f, bar.fillAmount);
-        }
-        finally
-        {
-            Object.Destroy(go);
-            EngineLoop.RunFrame();
-        }
+        EngineLoop.RunFrames(10);
+        Assert.InRange(bar.fillAmount, 0.85f, 0.95f);
+        EngineLoop.RunFrames(60);
+        Assert.Equal(0.5f, bar.fillAmount);
+        Object.Destroy(go);
+        EngineLoop.RunFrame();
     }
 
     [Fact]
@@ -61,21 +49,15 @@ public class ComponentsTests
         GameObject target = new GameObject("target");
         target.transform.localPosition = new Vector3(100, 0, 0);
         MoveToTarget move = go.AddComponent<MoveToTarget>();
-        try
-        {
-            move.StartMove(target.transform, 0.5f);
-            EngineLoop.RunSeconds(0.25f);
-            Assert.InRange(go.transform.localPosition.x, 45f, 55f);
-            EngineLoop.RunSeconds(0.3f);
-            Assert.Equal(new Vector3(100, 0, 0), go.transform.localPosition);
-            Assert.False(move.enabled);
-        }
-        finally
-        {
-            Object.Destroy(go);
-            Object.Destroy(target);
-            EngineLoop.RunFrame();
-        }
+        move.StartMove(target.transform, 0.5f);
+        EngineLoop.RunSeconds(0.25f);
+        Assert.InRange(go.transform.localPosition.x, 45f, 55f);
+        EngineLoop.RunSeconds(0.3f);
+        Assert.Equal(new Vector3(100, 0, 0), go.transform.localPosition);
+        Assert.False(move.enabled);
+        Object.Destroy(go);
+        Object.Destroy(target);
+        EngineLoop.RunFrame();
     }
 
     [Fact]

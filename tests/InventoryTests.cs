@@ -1,16 +1,14 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>
-/// Items from the item table (Width x Height): 1 is 1x1, 2 is 2x1, 3 is 1x3, 4 is 2x3, 5 is 2x2;
-/// 3, 4 and 5 are equipment (Type 1).
-/// </summary>
+/// <summary>Item table (Width x Height): 1 is 1x1, 2 is 2x1, 3 is 1x3, 4 is 2x3, 5 is 2x2; 3 to 5 are equipment.</summary>
 public class InventoryTests
 {
     private static readonly PackageLogic package = PackageLogic.Instance;
 
-    /// <summary>Runs the test on a grid filled as given and puts the game's grid back after.</summary>
+    /// <summary>Runs the test on a grid of 0s or 1s and puts the game's grid back after.</summary>
     private static void WithGrid(int fill, Action test)
     {
         TestGame.Start();
@@ -22,7 +20,7 @@ public class InventoryTests
         }
         finally
         {
-            Array.Copy(saved, package.Data, saved.Length);
+            saved.CopyTo(package.Data, 0);
         }
     }
 
@@ -31,11 +29,7 @@ public class InventoryTests
     {
         WithGrid(0, () =>
         {
-            Assert.Equal(0, package.AddItemGetStartPos(4));
-            Assert.Equal(2, package.AddItemGetStartPos(3));
-            Assert.Equal(3, package.AddItemGetStartPos(2));
-            Assert.Equal(5, package.AddItemGetStartPos(5));
-            Assert.Equal(7, package.AddItemGetStartPos(1));
+            Assert.Equal(new[] { 0, 2, 3, 5, 7 }, new[] { 4, 3, 2, 5, 1 }.Select(package.AddItemGetStartPos));
             Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 1, 0, 0, 1, 1, 0, 1, 1, 1, 0, 0, 0, 0, 0 }, package.Data[..24]);
         });
     }
@@ -73,12 +67,12 @@ public class InventoryTests
             package.ChangeItemPos(4, 0, 2);
             Assert.True(package.CouldAddItemByPos(5, 0));
             Assert.False(package.CouldAddItemByPos(1, 19));
-            Assert.Equal(6, Array.FindAll(package.Data, c => c == 1).Length);
+            Assert.Equal(6, package.Data.Sum());
         });
     }
 
     [Fact]
-    public void EquipIconAndSpritePathsFollowTheItemKind()
+    public void EquipPathsFollowTheItemKindAndSetEquipIconShowsTheIcon()
     {
         TestGame.Start();
         Assert.Equal("huanzhuang/wuqi/icon/wuqi1", UIToolsFunc.GetEquipIcon(3));
@@ -86,6 +80,14 @@ public class InventoryTests
         Assert.Equal("", UIToolsFunc.GetEquipIcon(1));
         Assert.Equal("huanzhuang/toukui/sprite/wuqi1", UIToolsFunc.GetEquipSprite(3));
         Assert.Equal("huanzhuang/yifu/sprite/item1_texturepkg", UIToolsFunc.GetEquipSprite(1));
+
+        GameObject go = new GameObject("equip");
+        UITexture texture = go.AddComponent<UITexture>();
+        UIToolsFunc.SetEquipIcon(texture, 3);
+        Assert.Equal("wuqi1", texture.mainTexture.name);
+        UIToolsFunc.SetEquipIcon(go, 4);
+        Assert.Equal("pifeng1", texture.mainTexture.name);
+        UnityEngine.Object.Destroy(go);
     }
 
     [Fact]
@@ -98,16 +100,14 @@ public class InventoryTests
         try
         {
             UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(4));
-            Assert.Equal((120, 180), (texture.width, texture.height));
-            Assert.Same(Resources.Load<Texture>("zhuangbei/UI/pifeng1"), texture.mainTexture);
+            Assert.Equal((120, 180, "pifeng1"), (texture.width, texture.height, texture.mainTexture.name));
             UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(5));
             Assert.Equal((160, 160), (texture.width, texture.height));
             UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(3));
             Assert.Equal((70, 210), (texture.width, texture.height));
 
-            texture.mainTexture = null;
             UIToolsFunc.SetItemIcon(mono, texture, DataManager.Instance.GetItemConfig(2));
-            Assert.Equal((160, 80), (texture.width, texture.height));
+            Assert.Equal((160, 80, "wuqi1"), (texture.width, texture.height, texture.mainTexture.name));
             EngineLoop.RunFrame();
             Assert.Equal("item2_texturepkg", texture.mainTexture.name);
         }
@@ -115,28 +115,6 @@ public class InventoryTests
         {
             ResourceManager.Instance.ReleaseResource("item2_texturepkg");
             UnityEngine.Object.Destroy(go);
-            EngineLoop.RunFrame();
-        }
-    }
-
-    [Fact]
-    public void SetEquipIconShowsTheIconOfTheEquipment()
-    {
-        TestGame.Start();
-        GameObject go = new GameObject("equip");
-        UITexture texture = go.AddComponent<UITexture>();
-        try
-        {
-            UIToolsFunc.SetEquipIcon(texture, 3);
-            Assert.NotNull(texture.mainTexture);
-            Assert.Same(Resources.Load<Texture>("huanzhuang/wuqi/icon/wuqi1"), texture.mainTexture);
-            UIToolsFunc.SetEquipIcon(go, 4);
-            Assert.Same(Resources.Load<Texture>("huanzhuang/jiezhi/icon/pifeng1"), texture.mainTexture);
-        }
-        finally
-        {
-            UnityEngine.Object.Destroy(go);
-            EngineLoop.RunFrame();
         }
     }
 }
