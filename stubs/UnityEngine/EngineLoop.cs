@@ -10,8 +10,6 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         private static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 
-        public static int frameCount { get; private set; }
-
         internal static void ScheduleDestroy(Object obj, float at)
         {
             destroys.Add(new KeyValuePair<Object, float>(obj, at));
@@ -19,7 +17,6 @@ namespace UnityEngine
 
         public static void RunFrame(float deltaTime = 1f / 60f)
         {
-            frameCount++;
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.realtimeSinceStartup += deltaTime;

@@ -228,7 +228,6 @@ namespace UnityEngine
     {
         public WWW(string url)
         {
-            this.url = url;
             string path = url;
             if (path.StartsWith("file://"))
             {
@@ -248,15 +247,9 @@ namespace UnityEngine
             }
         }
 
-        public string url { get; private set; }
         public bool isDone { get { return true; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
-
-        public string text
-        {
-            get { return bytes == null ? "" : Encoding.UTF8.GetString(bytes); }
-        }
     }
 }
 

@@ -167,20 +167,10 @@ namespace UnityEngine
             get { return rotation * Vector3.right; }
         }
 
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         /// <summary>Moves along the object's own axes, as Unity's Translate in Space.Self.</summary>
         public void Translate(Vector3 translation)
         {
             position = position + rotation * translation;
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z));
         }
     }
 }
