@@ -39,7 +39,8 @@ public class PanelManager : Singleton<PanelManager>
         string resName = type + "_uipkg";
         ResourceManager.Instance.CreateResource(resName, (int resid, object param) =>
         {
-            if (!m_mapPanel.ContainsKey(type))
+            GameObject opened;
+            if (!m_mapPanel.TryGetValue(type, out opened) || opened != null)
             {
                 return;
             }

@@ -26,7 +26,7 @@ public class PopWordUI : UILogicBase
     {
         m_text = text;
         m_color = color;
-        if (gameObject != null)
+        if (PanelManager.Instance.GetPanel(EUILogicType.PopWordUI) != null)
         {
             Show();
             return;

@@ -8,6 +8,7 @@ using UnityEngine;
 public class TimerManager : Singleton<TimerManager>
 {
     private List<Timer> m_listTimer = new List<Timer>();
+    private Timer m_curTimer;
 
     public Timer Schedule(float interval, TimerTickCallback callback, bool bIgnoreTimeScale = false)
     {
@@ -19,12 +20,12 @@ public class TimerManager : Singleton<TimerManager>
     }
 
     /// <summary>
-    /// Removes the oldest timer with this callback: a callback made twice from one lambda is equal
-    /// to the other, and each of its timers disposes only itself.
+    /// Removes one timer with this callback, the ticking one first: a callback made twice from one
+    /// lambda is equal to the other, and each of its timers disposes only itself.
     /// </summary>
     public void Dispose(TimerTickCallback callback)
     {
-        Timer timer = m_listTimer.Find(t => t.onTimerTick == callback);
+        Timer timer = (m_curTimer != null && m_curTimer.onTimerTick == callback) ? m_curTimer : m_listTimer.Find(t => t.onTimerTick == callback);
         if (timer != null)
         {
             timer.disposed = true;
@@ -44,7 +45,9 @@ public class TimerManager : Singleton<TimerManager>
             if (timer.elapsed >= timer.interval)
             {
                 timer.elapsed -= timer.interval;
+                m_curTimer = timer;
                 timer.onTimerTick(timer);
+                m_curTimer = null;
             }
         }
     }

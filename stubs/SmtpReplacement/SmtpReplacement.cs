@@ -6,7 +6,9 @@
 using System;
 using System.Buffers;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Net.NetworkInformation;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Threading;
@@ -48,6 +50,11 @@ public class SmtpReplacement
         services.Add(new FolderMessageStore(folder));
         replacement.m_server = new SmtpServer.SmtpServer(options, services);
         replacement.m_server.StartAsync(CancellationToken.None);
+        // The server binds its port in the background: wait until it listens.
+        for (int i = 0; i < 100 && !IPGlobalProperties.GetIPGlobalProperties().GetActiveTcpListeners().Any(e => e.Port == port); i++)
+        {
+            Thread.Sleep(50);
+        }
         return replacement;
     }
 

@@ -15,10 +15,6 @@ namespace UnityEngine
         internal bool isAsset;
         public readonly Transform transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true, true)
         {
             EnterScene();

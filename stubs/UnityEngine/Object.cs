@@ -108,7 +108,7 @@ namespace UnityEngine
                     continue;
                 }
                 Component made = (Component)Activator.CreateInstance(c.GetType(), true);
-                CopySerializedFields(c, made);
+                CopySavedFields(c, made);
                 copy.Attach(made);
                 map[c] = made;
             }
@@ -119,13 +119,14 @@ namespace UnityEngine
             return copy;
         }
 
-        private static IEnumerable<FieldInfo> SerializedFields(Type type)
+        /// <summary>What Unity saves of a component and so copies: its public fields, delegates aside.</summary>
+        private static IEnumerable<FieldInfo> PublicFields(Type type)
         {
             for (Type t = type; t != null && t != typeof(Component); t = t.BaseType)
             {
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 {
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    if (!typeof(Delegate).IsAssignableFrom(f.FieldType))
                     {
                         yield return f;
                     }
@@ -133,9 +134,9 @@ namespace UnityEngine
             }
         }
 
-        private static void CopySerializedFields(Component from, Component to)
+        private static void CopySavedFields(Component from, Component to)
         {
-            foreach (FieldInfo f in SerializedFields(from.GetType()))
+            foreach (FieldInfo f in PublicFields(from.GetType()))
             {
                 f.SetValue(to, f.GetValue(from));
             }
@@ -143,7 +144,7 @@ namespace UnityEngine
 
         private static void RemapFields(Component c, Dictionary<Object, Object> map)
         {
-            foreach (FieldInfo f in SerializedFields(c.GetType()))
+            foreach (FieldInfo f in PublicFields(c.GetType()))
             {
                 Object value = f.GetValue(c) as Object;
                 Object mapped;
@@ -171,10 +172,5 @@ namespace UnityEngine
         {
             destroyed = true;
         }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
-    {
     }
 }

@@ -3,7 +3,8 @@
 // its path under the root ("." for the root) and the names of its components; a "!" before the
 // path saves that node inactive. A component may carry the values a prefab saves for its number
 // fields, as "TweenAlpha:from=1,to=0". It loads as a GameObject asset that Instantiate copies into the
-// scene. Text and data files load as TextAsset, images as Texture (or Sprite), sounds as AudioClip.
+// scene. Text and data files load as TextAsset, images as Texture (or Sprite), sounds as AudioClip:
+// there is no renderer or sound device, so these hold no pixels or samples.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,27 +25,19 @@ namespace UnityEngine
 
     public class Texture : Object
     {
-        public byte[] bytes { get; internal set; }
     }
 
     public class Sprite : Object
     {
-        public Texture texture { get; internal set; }
     }
 
     public class AudioClip : Object
     {
-        public byte[] bytes { get; internal set; }
     }
 
     public class AsyncOperation
     {
         public bool isDone { get; internal set; }
-
-        public float progress
-        {
-            get { return isDone ? 1f : 0f; }
-        }
     }
 
     public static class Resources
@@ -119,7 +112,6 @@ namespace UnityEngine
         private static Object Read(string file, Type type)
         {
             string ext = Path.GetExtension(file).ToLowerInvariant();
-            byte[] bytes = File.ReadAllBytes(file);
             Object asset;
             if (ext == ".prefab")
             {
@@ -127,16 +119,15 @@ namespace UnityEngine
             }
             else if (ext == ".png" || ext == ".jpg")
             {
-                Texture texture = new Texture { bytes = bytes };
-                asset = type == typeof(Sprite) ? new Sprite { texture = texture } : (Object)texture;
+                asset = type == typeof(Sprite) ? new Sprite() : (Object)new Texture();
             }
             else if (ext == ".wav" || ext == ".ogg" || ext == ".mp3")
             {
-                asset = new AudioClip { bytes = bytes };
+                asset = new AudioClip();
             }
             else
             {
-                asset = new TextAsset { bytes = bytes };
+                asset = new TextAsset { bytes = File.ReadAllBytes(file) };
             }
             return type.IsInstanceOfType(asset) ? asset : null;
         }
