@@ -30,14 +30,19 @@ namespace UnityEngine
                 AttachTo(value);
                 position = worldPosition;
                 rotation = worldRotation;
-                Vector3 ps = m_parent == null ? Vector3.one : m_parent.lossyScale;
-                localScale = new Vector3(Divide(worldScale.x, ps.x), Divide(worldScale.y, ps.y), Divide(worldScale.z, ps.z));
+                localScale = Unscale(worldScale, m_parent == null ? Vector3.one : m_parent.lossyScale);
             }
         }
 
-        private static float Divide(float a, float b)
+        private static Vector3 Scale(Vector3 v, Vector3 by)
         {
-            return b == 0 ? 0 : a / b;
+            return new Vector3(v.x * by.x, v.y * by.y, v.z * by.z);
+        }
+
+        /// <summary>The inverse of Scale; a zero scale gives zero.</summary>
+        private static Vector3 Unscale(Vector3 v, Vector3 by)
+        {
+            return new Vector3(by.x == 0 ? 0 : v.x / by.x, by.y == 0 ? 0 : v.y / by.y, by.z == 0 ? 0 : v.z / by.z);
         }
 
         internal void AttachTo(Transform value)
@@ -121,8 +126,7 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 s = m_parent == null ? Vector3.one : m_parent.lossyScale;
-                return new Vector3(s.x * localScale.x, s.y * localScale.y, s.z * localScale.z);
+                return m_parent == null ? localScale : Scale(localScale, m_parent.lossyScale);
             }
         }
 
@@ -140,9 +144,7 @@ namespace UnityEngine
                 {
                     return localPosition;
                 }
-                Vector3 s = m_parent.lossyScale;
-                Vector3 scaled = new Vector3(localPosition.x * s.x, localPosition.y * s.y, localPosition.z * s.z);
-                return m_parent.position + m_parent.rotation * scaled;
+                return m_parent.position + m_parent.rotation * Scale(localPosition, m_parent.lossyScale);
             }
             set
             {
@@ -151,9 +153,7 @@ namespace UnityEngine
                     localPosition = value;
                     return;
                 }
-                Vector3 s = m_parent.lossyScale;
-                Vector3 local = Quaternion.Inverse(m_parent.rotation) * (value - m_parent.position);
-                localPosition = new Vector3(Divide(local.x, s.x), Divide(local.y, s.y), Divide(local.z, s.z));
+                localPosition = Unscale(Quaternion.Inverse(m_parent.rotation) * (value - m_parent.position), m_parent.lossyScale);
             }
         }
 
