@@ -170,9 +170,10 @@ namespace UnityEngine
                     Transform t = root.transform.Find(path.Substring(slash + 1));
                     found = t == null ? null : t.gameObject;
                 }
-                // As in Unity, a path needs only its root to be active: the nodes under it are
-                // found inactive too (templates hidden under an inactive parent).
-                if (found != null && (slash < 0 ? found.activeInHierarchy : root.activeInHierarchy))
+                // A name is found among active objects only (FindByName); as in Unity, a path needs
+                // only its root to be active: the nodes under it are found inactive too (templates
+                // hidden under an inactive parent).
+                if (found != null && root.activeInHierarchy)
                 {
                     return found;
                 }
