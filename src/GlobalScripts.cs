@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The start: it loads the tables, enters the main step when they are in, and runs the managers
-/// each frame.
+/// The start: it reads the bundle dependencies in bundle mode, loads the tables, enters the main
+/// step when they are in, and runs the managers each frame.
 /// </summary>
 public class GlobalScripts : MonoBehaviour
 {
@@ -14,6 +14,10 @@ public class GlobalScripts : MonoBehaviour
     void Start()
     {
         UIpixelAdjustment = 720f / Screen.height;
+        if (ResourceManager.isUseBundle)
+        {
+            DependResourceManager.Instance.InitDependInfo();
+        }
         DataManager.Instance.LoadAllData(DataLoadBack);
     }
 

@@ -96,6 +96,10 @@ public class LoadAssetInfo
 
     public void UnloadAssetBundle()
     {
+        if (BundleRes && www != null)
+        {
+            www.assetBundle.Unload(false);
+        }
         www = null;
         resObject = null;
         LoadStatus = ELoadStatus.Delete;

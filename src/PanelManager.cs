@@ -37,7 +37,8 @@ public class PanelManager : Singleton<PanelManager>
         // The type is held from the request on, so a second request while it loads opens nothing.
         m_mapPanel[type] = null;
         string resName = type + "_uipkg";
-        ResourceManager.Instance.CreateResource(resName, (int resid, object param) =>
+        // In bundle mode the view's dependencies load first.
+        DependResourceManager.Instance.CreateResource(resName, () =>
         {
             GameObject opened;
             if (!m_mapPanel.TryGetValue(type, out opened) || opened != null)
@@ -89,6 +90,6 @@ public class PanelManager : Singleton<PanelManager>
         {
             GameObject.Destroy(panel);
         }
-        ResourceManager.Instance.ReleaseResource(type + "_uipkg");
+        DependResourceManager.Instance.ReleaseResource(type + "_uipkg");
     }
 }

@@ -10,7 +10,6 @@ public class ResourceManager : Singleton<ResourceManager>
     public static bool isUseBundle = false;
 
     private Dictionary<string, UnityEngine.Object> m_mapResObject = new Dictionary<string, UnityEngine.Object>();
-    private Dictionary<string, byte[]> m_mapBundleBytes = new Dictionary<string, byte[]>();
 
     public AssetLoadRet CreateResource(string name, AssetLoadFinish callback, object param = null)
     {
@@ -19,7 +18,7 @@ public class ResourceManager : Singleton<ResourceManager>
         {
             return AssetManager.Instance.LoadLocalAsset(eType, name, (EAssetType type, string resName, WWW www, int resid, object p) =>
             {
-                m_mapBundleBytes[resName] = www.bytes;
+                m_mapResObject[resName] = www.assetBundle.mainAsset;
                 if (callback != null)
                 {
                     callback(resid, p);
@@ -45,11 +44,6 @@ public class ResourceManager : Singleton<ResourceManager>
 
     public byte[] GetBytesResource(string name)
     {
-        byte[] bytes = null;
-        if (m_mapBundleBytes.TryGetValue(name, out bytes))
-        {
-            return bytes;
-        }
         TextAsset text = GetObjectResource(name) as TextAsset;
         return text == null ? null : text.bytes;
     }
@@ -59,7 +53,6 @@ public class ResourceManager : Singleton<ResourceManager>
         if (AssetManager.Instance.DeleteAsset(name))
         {
             m_mapResObject.Remove(name);
-            m_mapBundleBytes.Remove(name);
         }
     }
 }

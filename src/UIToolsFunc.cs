@@ -99,6 +99,7 @@ public  class UIToolsFunc
     }
     public static void SetItemIcon(UIMonoBehaviourBase mono, UITexture texture, int id)
     {
+        SetItemIcon(mono, texture, Singleton<DataManager>.Instance.GetItemConfig(id));
     }
     /// <summary>
     /// Size is per grid cell: equipment (Type 1) uses 80 px for Func_type 2 or 3, 60 for 4,

@@ -135,55 +135,54 @@ public class AssetsTests
     }
 
     [Fact]
-    public void DependResourcesLoadBeforeTheResourceAndEachReleaseDropsOneRequest()
+    public void InBundleModeAPanelOpensFromItsViewBundleAfterTheBundlesItDependsOn()
     {
+        TestGame.Start();
         string data = Application.persistentDataPath + "/";
-        string[] names = { "deptest_a_txtpkg", "deptest_b_txtpkg", "deptest_main_txtpkg", "deptest_d_txtpkg" };
-        string dependsFile = Write(data + GlobalVariable.Resource_AssetBundle_Depends_Name, "deptest_main_txtpkg:deptest_a_txtpkg#deptest_b_txtpkg$deptest_d_txtpkg:");
-        var files = new List<string>();
-        foreach (string name in names)
+        string views = Resources.root + "/BuildResData/UI/";
+        string[] names = { "bundletest_texturepkg", "TipUI_uipkg", "GushiUI_uipkg" };
+        // Views that an earlier test loaded from Resources are let go first.
+        Array.ForEach(names, assets.ForceRemoveResource);
+        string dependsFile = Write(data + GlobalVariable.Resource_AssetBundle_Depends_Name, "TipUI_uipkg:bundletest_texturepkg$GushiUI_uipkg:");
+        // A bundle file for the stand-in is the Resources file under the bundle's name.
+        string[] files =
         {
-            files.Add(Write(data + "ResTxt/" + name + ".assetBundle", name));
-        }
-        DependResourceManager depends = DependResourceManager.Instance;
-        var done = new List<string>();
+            Write(data + "ResTexture/bundletest_texturepkg.assetBundle", ""),
+            Write(data + "ResUI/TipUI_uipkg.assetBundle", ""),
+            Write(data + "ResUI/GushiUI_uipkg.assetBundle", ""),
+        };
+        File.Copy(Resources.root + "/BuildResData/Texture/buff1_texturepkg.png", files[0], true);
+        File.Copy(views + "TipUI_uipkg.prefab", files[1], true);
+        File.Copy(views + "GushiUI_uipkg.prefab", files[2], true);
         ResourceManager.isUseBundle = true;
         try
         {
-            depends.InitDependInfo();
-            // GlobalScripts' asset update alone: whole frames would load the game's sounds as bundles.
-            depends.CreateResource("deptest_main_txtpkg", () =>
-            {
-                Assert.NotNull(assets.GetLocalAssetFinsishInfo("deptest_b_txtpkg"));
-                done.Add("main");
-            });
-            depends.CreateResource("deptest_d_txtpkg", () => done.Add("d"));
-            Assert.Null(assets.GetLocalAssetLoadingInfo("deptest_main_txtpkg"));
+            DependResourceManager.Instance.InitDependInfo();
+            TipUI.Instance.Open();
+            GushiUI.Instance.Open();
+            Assert.Null(assets.GetLocalAssetLoadingInfo("TipUI_uipkg"));
+            // GlobalScripts' asset update alone: whole frames would load the match's sounds as bundles.
             for (int i = 0; i < 10; i++)
             {
                 assets.Update();
             }
-            Assert.Equal(new[] { "d", "main" }, done.OrderBy(s => s));
-            Assert.Equal(Encoding.UTF8.GetBytes("deptest_main_txtpkg"), ResourceManager.Instance.GetBytesResource("deptest_main_txtpkg"));
+            Assert.IsType<Texture>(ResourceManager.Instance.GetObjectResource("bundletest_texturepkg"));
+            Assert.True(assets.GetLocalAssetFinsishInfo("TipUI_uipkg").BundleRes);
+            GameObject tip = PanelManager.Instance.GetPanel(EUILogicType.TipUI);
+            Assert.NotNull(tip.transform.Find("bg"));
+            GameObject gushi = PanelManager.Instance.GetPanel(EUILogicType.GushiUI);
+            Assert.Equal(Language.GetLanguage(1999), gushi.transform.Find("info/ScrollView/desc").GetComponent<UILabel>().text);
 
-            depends.CreateResource("deptest_main_txtpkg", null);
-            for (int i = 0; i < 3; i++)
-            {
-                assets.Update();
-            }
-            depends.ReleaseResource("deptest_main_txtpkg");
-            Assert.Equal(ELoadStatus.Finish, assets.GetLocalAssetFinsishInfo("deptest_a_txtpkg").LoadStatus);
-            depends.ReleaseResource("deptest_main_txtpkg");
-            Assert.Equal(ELoadStatus.Delete, assets.GetLocalAssetFinsishInfo("deptest_a_txtpkg").LoadStatus);
-            Assert.Equal(ELoadStatus.Delete, assets.GetLocalAssetFinsishInfo("deptest_main_txtpkg").LoadStatus);
-            depends.ReleaseResource("deptest_d_txtpkg");
+            PanelManager.Instance.ClosePanel(EUILogicType.TipUI);
+            PanelManager.Instance.ClosePanel(EUILogicType.GushiUI);
+            Assert.All(names, n => Assert.Equal(ELoadStatus.Delete, assets.GetLocalAssetFinsishInfo(n).LoadStatus));
         }
         finally
         {
             ResourceManager.isUseBundle = false;
             Array.ForEach(names, assets.ForceRemoveResource);
             File.Delete(dependsFile);
-            files.ForEach(Delete);
+            Array.ForEach(files, Delete);
         }
     }
 }

@@ -110,6 +110,10 @@ public class InventoryTests
             Assert.Equal((160, 80, "wuqi1"), (texture.width, texture.height, texture.mainTexture.name));
             EngineLoop.RunFrame();
             Assert.Equal("item2_texturepkg", texture.mainTexture.name);
+
+            // By id, the item is looked up in the table.
+            UIToolsFunc.SetItemIcon(mono, texture, 3);
+            Assert.Equal((70, 210, "wuqi1"), (texture.width, texture.height, texture.mainTexture.name));
         }
         finally
         {

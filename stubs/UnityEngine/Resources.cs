@@ -101,7 +101,6 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    asset.name = stem;
                     loaded[key] = asset;
                 }
                 return asset;
@@ -111,11 +110,16 @@ namespace UnityEngine
 
         private static Object Read(string file, Type type)
         {
-            string ext = Path.GetExtension(file).ToLowerInvariant();
+            return Build(Path.GetFileNameWithoutExtension(file), Path.GetExtension(file).ToLowerInvariant(), File.ReadAllBytes(file), type);
+        }
+
+        /// <summary>The asset of a file's bytes, of the kind its extension tells; null when it is not of the type.</summary>
+        internal static Object Build(string name, string ext, byte[] bytes, Type type)
+        {
             Object asset;
             if (ext == ".prefab")
             {
-                asset = BuildView(Path.GetFileNameWithoutExtension(file), File.ReadAllLines(file));
+                asset = BuildView(name, Encoding.UTF8.GetString(bytes).Split('\r', '\n'));
             }
             else if (ext == ".png" || ext == ".jpg")
             {
@@ -127,8 +131,9 @@ namespace UnityEngine
             }
             else
             {
-                asset = new TextAsset { bytes = File.ReadAllBytes(file) };
+                asset = new TextAsset { bytes = bytes };
             }
+            asset.name = name;
             return type.IsInstanceOfType(asset) ? asset : null;
         }
 
@@ -228,6 +233,7 @@ namespace UnityEngine
                     path = path.Substring(1);
                 }
             }
+            name = Path.GetFileNameWithoutExtension(path);
             try
             {
                 bytes = File.ReadAllBytes(path);
@@ -241,6 +247,22 @@ namespace UnityEngine
         public bool isDone { get { return true; } }
         public string error { get; private set; }
         public byte[] bytes { get; private set; }
+
+        private readonly string name;
+        private AssetBundle bundle;
+
+        /// <summary>The bundle read from the downloaded bytes, made once.</summary>
+        public AssetBundle assetBundle
+        {
+            get
+            {
+                if (bundle == null && bytes != null)
+                {
+                    bundle = new AssetBundle(name, bytes);
+                }
+                return bundle;
+            }
+        }
     }
 }
 
