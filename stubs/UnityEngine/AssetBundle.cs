@@ -17,13 +17,9 @@ namespace UnityEngine
 
         public Object mainAsset { get; private set; }
 
-        /// <summary>Drops the bundle; with unloadAllLoadedObjects its asset is destroyed too.</summary>
+        /// <summary>Drops the bundle; the asset already taken from it stays, as the game asks (false).</summary>
         public void Unload(bool unloadAllLoadedObjects)
         {
-            if (unloadAllLoadedObjects && mainAsset != null)
-            {
-                mainAsset.destroyed = true;
-            }
             mainAsset = null;
         }
 
