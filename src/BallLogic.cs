@@ -159,6 +159,8 @@ public class BallLogic : Singleton<BallLogic>
 
     public void Goal(bool blue)
     {
+        // The match leaves go, so input and collisions stop until the next round's ready.
+        ChangeState(EGameState.EGameState_goal);
         for (int i = 0; i< PlayerList.Count; i++ )
         {
             // All players are frozen on a goal, and in this method only the computer-only mode

@@ -87,9 +87,8 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
 
             for (int i = 1; i <= count; i++)
             {
-                // Moves to the left and up test > 0, so they never carve index 0, although the
-                // walker can still be clamped to 0.
-                if (current_x - i > 0)
+                // Moves to the left and up carve down to index 0, where the walker is clamped.
+                if (current_x - i >= 0)
                 {
                     mapdata[current_x - i, current_y] = 1;
                     if (twolayers)
@@ -136,7 +135,7 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
         {
             for (int i = 1; i <= count; i++)
             {
-                if (current_y - i > 0)
+                if (current_y - i >= 0)
                 {
                     mapdata[current_x, current_y - i] = 1;
 

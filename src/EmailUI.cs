@@ -53,7 +53,7 @@ public class EmailUI: UILogicBase
             PopWordUI.Instance.Pop(Language.GetLanguage(Language.qingtianxieneirong), Color.red);
             return;
         }
-        MailMessage mailobj = new MailMessage();
+        using MailMessage mailobj = new MailMessage();
 
         mailobj.From = new MailAddress("feedback@mailbox.example");         //发送邮件的邮箱(地址) 
 
@@ -67,11 +67,11 @@ public class EmailUI: UILogicBase
 
         mailobj.Body = desc;      //邮件内容
 
-        SmtpClient sc = new
+        using SmtpClient sc = new
 
         SmtpClient(GlobalVariable.FeedbackSmtpHost, GlobalVariable.FeedbackSmtpPort);        //指定发送方所使用的邮箱的smtp邮件服务器 
 
-        sc.Credentials = new NetworkCredential("feedback@mailbox.example", "YOUR_SMTP_PASSWORD");  //指定登录服务器的用户名和口令 
+        sc.Credentials = new NetworkCredential(GlobalVariable.FeedbackSmtpUser, GlobalVariable.FeedbackSmtpPassword);  //指定登录服务器的用户名和口令 
 
         sc.EnableSsl = true;
 
@@ -83,7 +83,16 @@ public class EmailUI: UILogicBase
 
 
 
-        sc.Send(mailobj);
+        try
+        {
+            sc.Send(mailobj);
+        }
+        catch (SmtpException e)
+        {
+            // Send reports a refused or failed send by throwing; it is shown as SendAsync would.
+            Client_SendCompleted(sc, new AsyncCompletedEventArgs(e, false, null));
+            return;
+        }
 
         CloseUI();
         Singleton<TimerManager>.Instance.Schedule(1, (Timer timer) =>

@@ -48,11 +48,11 @@ public class EventBase
     {
         if (null != m_HandlerStore) 
         {
-            // Count is read on every pass, so a handler removed during Execute can cause the next
-            // handler to be skipped.
-            for (int i = 0; i < m_HandlerStore.Count; ++i)
+            // Runs over a copy, so a handler removed during Execute does not skip the next one.
+            HandlerEvent[] handlers = m_HandlerStore.ToArray();
+            for (int i = 0; i < handlers.Length; ++i)
             {
-				if(m_HandlerStore[i] != null) m_HandlerStore[i](param);
+				if(handlers[i] != null) handlers[i](param);
 			}
         }
         

@@ -18,4 +18,11 @@ public class GlobalVariable
     /// </summary>
     public static string FeedbackSmtpHost = Environment.GetEnvironmentVariable("FEEDBACK_SMTP_HOST") ?? "smtp.qq.com";
     public static int FeedbackSmtpPort = int.Parse(Environment.GetEnvironmentVariable("FEEDBACK_SMTP_PORT") ?? "25");
+
+    /// <summary>
+    /// The login for that server: FEEDBACK_SMTP_USER (the feedback mailbox when unset) and
+    /// FEEDBACK_SMTP_PASSWORD in the environment, so no password ships with the game.
+    /// </summary>
+    public static string FeedbackSmtpUser = Environment.GetEnvironmentVariable("FEEDBACK_SMTP_USER") ?? "feedback@mailbox.example";
+    public static string FeedbackSmtpPassword = Environment.GetEnvironmentVariable("FEEDBACK_SMTP_PASSWORD");
 }

@@ -68,9 +68,9 @@ public class Player {
 		}
 		//球员阴影效果
 		var sh =  ((GameObject.Instantiate (BallUI.Instance.transform.Find ("game/playershadow").gameObject)) as GameObject);
-		// The shadow is cloned from the clone sh, so sh itself stays in the scene inactive and is
-		// never released.
+		// The shadow is cloned from the clone sh, which is released once the shadow stands.
 		shadowTrans = ((GameObject)GameObject.Instantiate (sh)).transform;
+		GameObject.Destroy (sh);
 		shadowTrans.parent = BallUI.Instance.transform.Find ("game");
 		shadowTrans.localScale = Vector3.one;
 		// Shadow sits 4 right and 4 down from the body at z 1; SetShadow repeats the same offset
@@ -215,7 +215,7 @@ public class Player {
 					float targetAngle = GetAngle(Vector3.right, yu);
 					// AI accelerates only while facing within 10 degrees of the ball; otherwise it
 					// coasts down and goes back to think to re-aim.
-					if(Mathf.Abs(targetAngle-angle)<=10){
+					if(Mathf.Abs(Mathf.DeltaAngle(angle, targetAngle))<=10){
 						moveSpeed += a*Time.deltaTime;
 						if(moveSpeed > maxSpeed){
 							moveSpeed = maxSpeed;
@@ -310,15 +310,15 @@ public class Player {
 					float targetAngle = GetAngle(Vector3.right, yu);
 					// Snaps to the target when it is within one frame's turn, so the angle cannot
 					// overshoot and oscillate.
-					if(Mathf.Abs(targetAngle-angle)<=angleSpeed*Time.deltaTime){
+					if(Mathf.Abs(Mathf.DeltaAngle(angle, targetAngle))<=angleSpeed*Time.deltaTime){
 						angle = targetAngle;
 						ModelTrans.localRotation = Quaternion.Euler(new Vector3(0,0,angle));
 						ChangeState(EPlayerState.go); 
 					}else{
 						// Within 90 degrees turn the short way; otherwise keep spinning in the
 						// positive direction.
-						if(Mathf.Abs(targetAngle - angle) < 90){
-							if(targetAngle > angle ){
+						if(Mathf.Abs(Mathf.DeltaAngle(angle, targetAngle)) < 90){
+							if(Mathf.DeltaAngle(angle, targetAngle) > 0){
 								angle += angleSpeed*Time.deltaTime;
 							}else{
 								angle -= angleSpeed*Time.deltaTime;
@@ -387,6 +387,7 @@ public class Player {
 		}else{
 			LastCollisionplayerID = p.ID;
 			CollisionTimes = 1;
+			Collisiontime = Time.time;
 		}
 	}
 	

@@ -71,27 +71,27 @@ public  class UIToolsFunc
     {
         var itemconfig = Singleton<DataManager>.Instance.GetItemConfig(id);
         string src = string.Empty;
-        if (itemconfig.Type == 0)
+        if (itemconfig.Type == 1 && itemconfig.Func_type == 0)
         {
             src ="huanzhuang/wuqi/sprite/"+ itemconfig.Icon;
         }
-        else if (itemconfig.Type == 1)
+        else if (itemconfig.Type == 1 && itemconfig.Func_type == 1)
         {
             src = "huanzhuang/toukui/sprite/" +itemconfig.Icon;
         }
-        else if (itemconfig.Type == 2)
+        else if (itemconfig.Type == 1 && itemconfig.Func_type == 2)
         {
             src = "huanzhuang/yifu/sprite/" +  itemconfig.Icon;
         }
-        else if (itemconfig.Type == 3)
+        else if (itemconfig.Type == 1 && itemconfig.Func_type == 3)
         {
             src = "huanzhuang/xianglian/sprite/" + itemconfig.Icon;
         }
-        else if (itemconfig.Type == 4)
+        else if (itemconfig.Type == 1 && itemconfig.Func_type == 4)
         {
             src =  "huanzhuang/jiezhi/sprite/" + itemconfig.Icon;
         }
-        else if (itemconfig.Type == 5)
+        else if (itemconfig.Type == 1 && itemconfig.Func_type == 5)
         {
             src = "huanzhuang/pifeng/sprite/" + itemconfig.Icon;
         }

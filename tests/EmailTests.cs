@@ -27,6 +27,19 @@ public class EmailTests
 
             Assert.Empty(Directory.GetFiles(folder));
             Assert.Same(panel, PanelManager.Instance.GetPanel(EUILogicType.EmailUI));
+
+            // A server that cannot be reached: the failure pops in red and the panel stays open.
+            Input(panel, "info/Input2").value = "content";
+            GlobalVariable.FeedbackSmtpPort = FreePort();
+            TestGame.Click(panel.transform.Find("info/send").gameObject);
+            EngineLoop.RunFrame();
+            UILabel label = PanelManager.Instance.GetPanel(EUILogicType.PopWordUI).transform.Find("label").gameObject.GetComponent<UILabel>();
+            Assert.StartsWith("System.Net.Mail.SmtpException", label.text);
+            Assert.Equal(Color.red, label.color);
+            EngineLoop.RunSeconds(1.1f);
+            GameObject pop = PanelManager.Instance.GetPanel(EUILogicType.PopWordUI);
+            Assert.True(pop == null || pop.transform.Find("label").gameObject.GetComponent<UILabel>().color != Color.green);
+            Assert.Same(panel, PanelManager.Instance.GetPanel(EUILogicType.EmailUI));
         });
     }
 
@@ -61,10 +74,7 @@ public class EmailTests
     {
         TestGame.Start();
         string folder = Path.Combine(Path.GetTempPath(), "EmailTests-" + Guid.NewGuid().ToString("N"));
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = FreePort();
         SmtpReplacement replacement = SmtpReplacement.Start(port, folder);
         string host = GlobalVariable.FeedbackSmtpHost;
         int oldPort = GlobalVariable.FeedbackSmtpPort;
@@ -82,6 +92,15 @@ public class EmailTests
             replacement.Stop();
             Directory.Delete(folder, true);
         }
+    }
+
+    private static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     /// <summary>Decodes the header's UTF-8 encoded words (RFC 2047), as SmtpClient writes them.</summary>

@@ -78,8 +78,9 @@ public class InventoryTests
         Assert.Equal("huanzhuang/wuqi/icon/wuqi1", UIToolsFunc.GetEquipIcon(3));
         Assert.Equal("huanzhuang/jiezhi/icon/pifeng1", UIToolsFunc.GetEquipIcon(4));
         Assert.Equal("", UIToolsFunc.GetEquipIcon(1));
-        Assert.Equal("huanzhuang/toukui/sprite/wuqi1", UIToolsFunc.GetEquipSprite(3));
-        Assert.Equal("huanzhuang/yifu/sprite/item1_texturepkg", UIToolsFunc.GetEquipSprite(1));
+        Assert.Equal("huanzhuang/wuqi/sprite/wuqi1", UIToolsFunc.GetEquipSprite(3));
+        Assert.Equal("huanzhuang/yifu/sprite/toukui1", UIToolsFunc.GetEquipSprite(5));
+        Assert.Equal("", UIToolsFunc.GetEquipSprite(1));
 
         GameObject go = new GameObject("equip");
         UITexture texture = go.AddComponent<UITexture>();

@@ -127,6 +127,36 @@ public class MapTests
         }
     }
 
+    /// <summary>Counts the carved cells reached through carved cells from the first one.</summary>
+    private static int Joined(int[,] data)
+    {
+        var seen = new bool[25, 25];
+        var next = new System.Collections.Generic.Stack<int>();
+        for (int c = 0; c < 625 && next.Count == 0; c++)
+        {
+            if (data[c / 25, c % 25] == 1)
+            {
+                next.Push(c);
+            }
+        }
+        int count = 0;
+        while (next.Count > 0)
+        {
+            int c = next.Pop(), x = c / 25, y = c % 25;
+            if (x < 0 || y < 0 || x >= 25 || y >= 25 || seen[x, y] || data[x, y] != 1)
+            {
+                continue;
+            }
+            seen[x, y] = true;
+            count++;
+            next.Push(c - 25);
+            next.Push(c + 25);
+            if (y > 0) next.Push(c - 1);
+            if (y < 24) next.Push(c + 1);
+        }
+        return count;
+    }
+
     [Fact]
     public void RandomMapIsCarvedAndSavedWithItsFillRatio()
     {
@@ -145,6 +175,18 @@ public class MapTests
             string[] lines = File.ReadAllText(file).Split('\n');
             Assert.Equal(50, lines[24].Length);
             Assert.Equal("填充率=" + carved / 625f, lines[26]);
+
+            // The walk reaches the edges: every carved cell stays joined to the start of its map.
+            for (int n = 0; n < 40; n++)
+            {
+                data = CreateRandomMapData.Instance.CreateMapData();
+                carved = 0;
+                foreach (int cell in data)
+                {
+                    carved += cell;
+                }
+                Assert.Equal(carved, Joined(data));
+            }
 
             CreateRandomMapData.Instance.saveFilex(new int[,] { { 1, 0, 2 }, { 0, 0, 0 } });
             Assert.Equal("1,0,2,\n0,0,0,\n\n填充率=" + 2 / 625f, File.ReadAllText(file));

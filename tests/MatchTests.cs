@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -191,6 +192,12 @@ public class MatchTests
             EngineLoop.RunFrame();
             Assert.True(Active("tip/goalb"));
             Assert.Equal("1:0", Score());
+            // The match leaves go: a pad does not move the frozen players.
+            Assert.Equal(EGameState.EGameState_goal, Logic.gameState);
+            Press("left/right", true);
+            EngineLoop.RunFrame();
+            Assert.Equal(EPlayerState.snull, Logic.ControlPlayer.State);
+            Press("left/right", false);
             EngineLoop.RunSeconds(1.1f);
             Assert.Equal(new Vector3(-850f, 0f, 0f), UI.localPosition);
             EngineLoop.RunSeconds(1.1f);
@@ -202,6 +209,9 @@ public class MatchTests
             Assert.Equal(EBallState.ready, ball.ballState);
             Assert.Equal(new Vector3(0f, -26f, 0f), ball.GetPosition());
             Assert.Equal("1:0", Score());
+            // Each new player leaves only its shadow in the game, no copy at the scene root.
+            var roots = (List<GameObject>)typeof(GameObject).GetField("roots", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            Assert.DoesNotContain(roots, g => g.name == "playershadow(Clone)");
 
             EngineLoop.RunSeconds(2.1f);
             BallUI.Instance.scoreRed = 4;

@@ -68,6 +68,13 @@ namespace UnityEngine
         {
             return value < min ? min : value > max ? max : value;
         }
+
+        /// <summary>The shortest turn from current to target, in degrees from -180 to 180.</summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = ((target - current) % 360f + 360f) % 360f;
+            return delta > 180f ? delta - 360f : delta;
+        }
     }
 
     public static class Time
