@@ -177,7 +177,7 @@ public class MapTests
             Assert.Equal("填充率=" + carved / 625f, lines[26]);
 
             // The walk reaches the edges: every carved cell stays joined to the start of its map.
-            for (int n = 0; n < 40; n++)
+            for (int n = 0; n < 300; n++)
             {
                 data = CreateRandomMapData.Instance.CreateMapData();
                 carved = 0;
