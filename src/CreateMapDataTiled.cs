@@ -55,7 +55,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
             Debug.LogError("not find mask");
             return;
         }
-        GameObject tempMaskList = GameObject.Find("MapRoot/tiled/wallmodel").gameObject;
+        GameObject tempMaskList = GameObject.Find("MapRoot/tiled/wallmodel");
         // Hides the wall templates so that only the placed clones show. Each clone is switched on
         // one by one in InitWall.
         tempMaskList.SetActive(false);
@@ -67,8 +67,8 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
         // Must run after width and height are set, because the neighbour bounds checks in InitWall
         // and GetWallType read them.
         this.InitWall();
-        GameObject floor = GameObject.Find("MapRoot/tiled/floor/floor").gameObject;
-        UISprite sp = floor.gameObject.GetComponent<UISprite>();
+        GameObject floor = GameObject.Find("MapRoot/tiled/floor/floor");
+        UISprite sp = floor.GetComponent<UISprite>();
         // One sprite covers the whole grid. For example, a 10 x 6 map gives a floor of 1280 x 768.
         sp.width = columns * 128;
         sp.height = rows * 128;
@@ -97,7 +97,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                     // closed here, with j included in the run.
                     if (j == columns - 1)
                     {
-                        GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                        GameObject temp1 = GameObject.Instantiate(tempMask);
                         temp1.transform.parent = maskListTran;
                         temp1.transform.localScale = Vector3.one;
                         // The centre of columns start..j. For example, start = 2 and j = 4 gives
@@ -123,7 +123,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                     // start is set at this point, it is already less than j.
                     if (start != -1 && start != j)
                     {
-                        GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                        GameObject temp1 = GameObject.Instantiate(tempMask);
                         temp1.transform.parent = maskListTran;
                         temp1.transform.localScale = Vector3.one;
                         // For example, start = 1 and j = 4 gives 128 + 3*64 - 64 = 256, which is
@@ -157,7 +157,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             // the open side, so it covers that half of the cell.
                             if (this.wallData[i, j] > 9 && this.wallData[i - 1, j - 1] == 0 && this.wallData[i, j - 1] == 0 && this.wallData[i + 1, j - 1] == 0)
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh - 32, -i * tiledwh, 0);
@@ -167,7 +167,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i, j] > 9 && this.wallData[i - 1, j + 1] == 0 && this.wallData[i, j + 1] == 0 && this.wallData[i + 1, j + 1] == 0)
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh + 32, -i * tiledwh, 0);
@@ -180,7 +180,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                                 && this.wallData[i, j + 1] == 0
                                 && (this.wallData[i + 1, j + 1] == 0 || this.wallData[i + 1, j + 1] > 9))
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh + 32, -i * tiledwh, 0);
@@ -193,7 +193,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                                 && (this.wallData[i + 1, j - 1] == 0 || this.wallData[i+1,j-1] > 9)
                                 )
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh - 32, -i * tiledwh, 0);
@@ -202,7 +202,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i, j] > 9 && this.wallData[i - 1, j] != 1 && this.wallData[i, j + 1] == 1 && this.wallData[i - 1, j] > 9 && this.wallData[i + 1, j] > 9 && this.wallData[i - 1, j - 1] != 1 && this.wallData[i + 1, j - 1] != 1 && this.wallData[i, j - 1] != 1)
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh - 32, -i * tiledwh, 0);
@@ -211,7 +211,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i, j] > 9 && this.wallData[i - 1, j] != 1 && this.wallData[i, j - 1] == 1 && this.wallData[i - 1, j] > 9 && this.wallData[i + 1, j] > 9 && this.wallData[i - 1, j - 1] == 1 && this.wallData[i + 1, j - 1] == 1 && this.wallData[i, j + 1] != 1)
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh + 32, -i * tiledwh, 0);
@@ -226,7 +226,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                                 && this.wallData[i - 1, j] == 0
                                 && (this.wallData[i - 1, j + 1] == 0 || this.wallData[i - 1, j + 1] > 9 ))
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh, -i * tiledwh + 32, 0);
@@ -241,7 +241,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                                 && this.wallData[i + 1, j] == 0
                                 && (this.wallData[i + 1, j + 1] == 0 || this.wallData[i + 1, j + 1] > 9))
                             {
-                                GameObject temp1 = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp1 = GameObject.Instantiate(tempMask);
                                 temp1.transform.parent = maskListTran;
                                 temp1.transform.localScale = Vector3.one;
                                 temp1.transform.localPosition = new Vector3(j * tiledwh, -i * tiledwh - 32, 0);
@@ -255,7 +255,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             // first matching branch adds one.
                             if (this.wallData[i, j - 1] == 1 && this.wallData[i - 1, j - 1] == 1 && this.wallData[i - 1, j] > 9 && this.wallData[i - 1, j + 1] > 9 && this.wallData[i, j + 1] > 9 && this.wallData[i + 1, j + 1] > 9 && this.wallData[i + 1, j] > 9 && this.wallData[i + 1, j - 1] > 9)
                             {
-                                GameObject temp = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp = GameObject.Instantiate(tempMask);
                                 temp.transform.parent = maskListTran;
                                 temp.transform.localScale = Vector3.one;
                                 temp.transform.localPosition = new Vector3(j * tiledwh + 32, -i * tiledwh, 0);
@@ -264,7 +264,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i, j - 1] == 1 && this.wallData[i - 1, j] == 1 && this.wallData[i, j + 1] > 9 && this.wallData[i + 1, j + 1] != 1 && this.wallData[i + 1, j] > 9)
                             {
-                                GameObject temp = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp = GameObject.Instantiate(tempMask);
                                 temp.transform.parent = maskListTran;
                                 temp.transform.localScale = Vector3.one;
                                 temp.transform.localPosition = new Vector3(j * tiledwh + 32, -i * tiledwh - 32, 0);
@@ -274,7 +274,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i - 1, j] == 1 && this.wallData[i, j + 1] == 1 && this.wallData[i, j - 1] > 9 && this.wallData[i + 1, j - 1] != 1 && this.wallData[i + 1, j] > 9)
                             {
-                                GameObject temp = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp = GameObject.Instantiate(tempMask);
                                 temp.transform.parent = maskListTran;
                                 temp.transform.localScale = Vector3.one;
                                 temp.transform.localPosition = new Vector3(j * tiledwh - 32, -i * tiledwh - 32, 0);
@@ -284,7 +284,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i + 1, j] == 1 && this.wallData[i, j - 1] == 1 && this.wallData[i - 1, j] > 9 && this.wallData[i - 1, j + 1] != 1 && this.wallData[i, j + 1] > 9)
                             {
-                                GameObject temp = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp = GameObject.Instantiate(tempMask);
                                 temp.transform.parent = maskListTran;
                                 temp.transform.localScale = Vector3.one;
                                 temp.transform.localPosition = new Vector3(j * tiledwh + 32, -i * tiledwh + 32, 0);
@@ -294,7 +294,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i + 1, j] == 1 && this.wallData[i, j + 1] == 1 && this.wallData[i, j - 1] > 9 && this.wallData[i - 1, j - 1] != 1 && this.wallData[i - 1, j] > 9)
                             {
-                                GameObject temp = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp = GameObject.Instantiate(tempMask);
                                 temp.transform.parent = maskListTran;
                                 temp.transform.localScale = Vector3.one;
                                 temp.transform.localPosition = new Vector3(j * tiledwh - 32, -i * tiledwh + 32, 0);
@@ -304,7 +304,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                             }
                             else if (this.wallData[i, j] == 29)
                             {
-                                GameObject temp = GameObject.Instantiate(tempMask) as GameObject;
+                                GameObject temp = GameObject.Instantiate(tempMask);
                                 temp.transform.parent = maskListTran;
                                 temp.transform.localScale = Vector3.one;
                                 temp.transform.localPosition = new Vector3(j * tiledwh - 32, -i * tiledwh - 32, 0);
@@ -330,7 +330,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
     private void InitShadow()
     {
         Transform shadowTran = GameObject.Find("MapRoot/tiled/shadow").transform;
-        GameObject shadowParent = GameObject.Find("MapRoot/tiled/shadowmodel") as GameObject;
+        GameObject shadowParent = GameObject.Find("MapRoot/tiled/shadowmodel");
         // Hides the shadow templates. Clones are switched on one by one below.
         shadowParent.SetActive(false);
         for (int i = 0; i < this.height; i++)
@@ -342,30 +342,30 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                 // exception is 37, which also takes a second shadow further down.
                 if (this.wallData[i, j] == 10 || this.wallData[i, j] == 33)
                 {
-                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/full").gameObject) as GameObject;
+                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/full"));
 
                 }
                 if (this.wallData[i, j] == 19 || this.wallData[i, j] == 25 || this.wallData[i, j] == 40 || this.wallData[i, j] == 37 || this.wallData[i, j] == 29)
                 {
-                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/r_half").gameObject) as GameObject;
+                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/r_half"));
                 }
                 if (this.wallData[i, j] == 16 || this.wallData[i, j] == 26 || this.wallData[i, j] == 24)
                 {
-                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/l_z").gameObject) as GameObject;
+                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/l_z"));
                 }
                 if (this.wallData[i, j] == 17 || this.wallData[i, j] == 23)
                 {
-                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/r_z").gameObject) as GameObject;
+                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/r_z"));
                 }
                 if (this.wallData[i, j] == 14 || this.wallData[i, j] == 35)
                 {
-                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/l_half").gameObject) as GameObject;
+                    tempShadow = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/l_half"));
                 }
                 // Code 37 gets two shadows: r_half from the check above and l_half here, both at
                 // the same position.
                 if (this.wallData[i, j] == 37)
                 {
-                    GameObject temp = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/l_half").gameObject) as GameObject;
+                    GameObject temp = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/shadowmodel/l_half"));
                     temp.SetActive(true);
                     temp.transform.parent = shadowTran;
                     temp.transform.localScale = Vector3.one;
@@ -704,100 +704,100 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
                     case 0:
                         break;
                     case 10:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t"));
                         break;
                     case 11:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b"));
                         break;
                     case 12:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_l").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_l"));
                         break;
                     case 14://左下角
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_lb").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_lb"));
                         break;
                     case 15:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_clb").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_clb"));
                         break;
                     case 16:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rt").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rt"));
                         break;
                     case 17:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b_z_lt").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b_z_lt"));
                         break;
                     case 18:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_crb").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_crb"));
                         break;
                     case 19:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rb").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rb"));
                         break;
                     case 20:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_b").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_b"));
                         break;
                     case 21:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z"));
                         break;
                     case 22:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_t").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_t"));
                         break;
                     case 23:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_l").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_l"));
                         break;
                     case 24:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_r").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_r"));
                         break;
                     case 25:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rb").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rb"));
                         break;
                     case 26:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rt").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_t_z_rt"));
                         break;
                     case 27:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b_z_clt").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b_z_clt"));
                         break;
                     case 28:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b_z_crt").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_b_z_crt"));
                         break;
                     case 29:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bcs").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bcs"));
                         break;
                     case 30:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bcc").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bcc"));
                         break;
                     case 31:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bsc").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bsc"));
                         break;
                     case 32:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bss").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3bss"));
                         break;
                     case 33:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3t").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3t"));
                         break;
                     case 34:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3tc").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_3tc"));
                         break;
                     case 35:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_l3s").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_l3s"));
                         break;
                     case 36:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_l3c").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_l3c"));
                         break;
                     case 37:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4ss").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4ss"));
                         break;
                     case 38:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4cc").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4cc"));
                         break;
                     case 39:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4sc").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4sc"));
                         break;
                     case 40:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4cs").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_4cs"));
                         break;
                     case 41:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_tc").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_tc"));
                         break;
                     case 42:
-                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_bc").gameObject) as GameObject;
+                        tempWall = GameObject.Instantiate(GameObject.Find("MapRoot/tiled/wallmodel/wall_z_bc"));
                         break;
                     default:
                         break;

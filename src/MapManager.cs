@@ -220,8 +220,8 @@ public class MapManager : Singleton<MapManager>
     {
         // The touch offset from the screen centre is scaled by UIpixelAdjustment and 1.4, then
         // shifted by the camera.
-        float tx = (float)(touchpos.x - Screen.width / 2) * GlobalScripts.UIpixelAdjustment * 1.4f;
-        float ty = (float)(touchpos.y - Screen.height / 2) * GlobalScripts.UIpixelAdjustment * 1.4f;
+        float tx = (touchpos.x - Screen.width / 2) * GlobalScripts.UIpixelAdjustment * 1.4f;
+        float ty = (touchpos.y - Screen.height / 2) * GlobalScripts.UIpixelAdjustment * 1.4f;
         // The half-tile shift makes each tile cover ±64 around its GetTiledPos point.
         tx += cameraTrans.localPosition.x + MapTiledWidth / 2;
         ty += cameraTrans.localPosition.y - MapTiledWidth / 2;

@@ -18,7 +18,7 @@ public class PackageLogic : Singleton<PackageLogic>
     /// <summary> 调用此方法 如果返回false 说明背包满了 如果返回true 说明 可以添加这个物品</summary>
     public bool CouldAddItem(int id)
     {
-        var itemconfig = Singleton<DataManager>.Instance.GetItemConfig((int)id);
+        var itemconfig = Singleton<DataManager>.Instance.GetItemConfig(id);
         int width = itemconfig.Width;
         int height = itemconfig.Height;
         for (int i = 0; i < 7; i++)
@@ -71,13 +71,13 @@ public class PackageLogic : Singleton<PackageLogic>
     /// <summary> 检测物品在此位置能否放下，确切的说是否够空间 </summary>
     public bool CouldAddItemByPos(int id,int pos)
     {
-        var itemconfig = Singleton<DataManager>.Instance.GetItemConfig((int)id);
+        var itemconfig = Singleton<DataManager>.Instance.GetItemConfig(id);
         int width = itemconfig.Width;
         int height = itemconfig.Height;
 
 
-        int i = (int)pos / 8;
-        int j = (int)pos % 8;
+        int i = pos / 8;
+        int j = pos % 8;
         if (width + j - 1 >= 8) {
             Debug.LogError("1");
             return false;
@@ -114,8 +114,8 @@ public class PackageLogic : Singleton<PackageLogic>
         int width = itemconfig.Width;
         int height = itemconfig.Height;
         
-        int i = (int)posold / 8;
-        int j = (int)posold % 8;
+        int i = posold / 8;
+        int j = posold % 8;
         // Clearing zeroes every cell of the old block, so posold must be this item's own
         // placement.
         if (posold >= 0)
@@ -135,8 +135,8 @@ public class PackageLogic : Singleton<PackageLogic>
         
         if (posnew >= 0)
         {
-            i = (int)posnew / 8;
-            j = (int)posnew % 8;
+            i = posnew / 8;
+            j = posnew % 8;
             for (int p = 0; p < width; p++)
             {
                 for (int q = 0; q < height; q++)

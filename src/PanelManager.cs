@@ -46,7 +46,7 @@ public class PanelManager : Singleton<PanelManager>
                 return;
             }
             GameObject template = ResourceManager.Instance.GetObjectResource(resName) as GameObject;
-            GameObject panel = (GameObject)GameObject.Instantiate(template);
+            GameObject panel = GameObject.Instantiate(template);
             panel.name = type.ToString();
             panel.transform.parent = GetLayer(layer);
             panel.transform.localPosition = Vector3.zero;

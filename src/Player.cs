@@ -24,7 +24,7 @@ public class Player {
 	
 	
 	public void init(){
-		var body = GameObject.Instantiate (BallUI.Instance.transform.Find ("game/player").gameObject) as GameObject;
+		var body = GameObject.Instantiate (BallUI.Instance.transform.Find ("game/player").gameObject);
 		body.transform.parent = BallUI.Instance.transform.Find ("game");
 		body.transform.localScale = Vector3.one;
 		body.SetActive (true);
@@ -67,9 +67,9 @@ public class Player {
 			
 		}
 		//球员阴影效果
-		var sh =  ((GameObject.Instantiate (BallUI.Instance.transform.Find ("game/playershadow").gameObject)) as GameObject);
+		var sh = GameObject.Instantiate (BallUI.Instance.transform.Find ("game/playershadow").gameObject);
 		// The shadow is cloned from the clone sh, which is released once the shadow stands.
-		shadowTrans = ((GameObject)GameObject.Instantiate (sh)).transform;
+		shadowTrans = GameObject.Instantiate (sh).transform;
 		GameObject.Destroy (sh);
 		shadowTrans.parent = BallUI.Instance.transform.Find ("game");
 		shadowTrans.localScale = Vector3.one;
@@ -81,7 +81,7 @@ public class Player {
 		//防止AI 和 AI对战时 显示英雄信息(加速和吸球范围)
 		if (Singleton<BallLogic>.Instance.playModel != EPlayModel.AivsAi)
 		{
-			teamobj = GameObject.Instantiate (BallUI.Instance.transform.Find ("game/team").gameObject) as GameObject;
+			teamobj = GameObject.Instantiate (BallUI.Instance.transform.Find ("game/team").gameObject);
 			teamobj.transform.parent = BallUI.Instance.transform.Find ("game");
 			teamobj.transform.localPosition = new Vector3 (ModelTrans.localPosition.x, ModelTrans.localPosition.y + 55, 1);
 			UISprite sp = teamobj.GetComponent<UISprite> ();
