@@ -134,7 +134,7 @@ public class BallUI : UILogicBase
     /// Handles a red goal: it adds the point, plays the goal banner, slides the panel, then checks
     /// for a win or a field reset.
     /// </summary>
-    public new void PlayGoalR()
+    public void PlayGoalR()
     {
         scoreRed++;
         transform.Find("tip/goalr").gameObject.SetActive(true);
@@ -179,7 +179,7 @@ public class BallUI : UILogicBase
         changeEffect();
     }
 
-    public new void PlayGoalB()
+    public void PlayGoalB()
     {
         scoreBlue++;
         transform.Find("tip/goalb").gameObject.SetActive(true);

@@ -262,13 +262,7 @@ public class Player {
 					ChangeState(EPlayerState.fantan);
 					CollisionPlayer(p1);
 				}else if(p1.State == EPlayerState.go){
-					// These angles are computed but not used; both branches react the same way.
-					Vector3 yu = p1.GetPosition() - GetPosition();
-					float targetAngle = Vector3.Angle(ModelTrans.forward, yu);
-					
-					Vector3 yu1 = GetPosition() - p1.GetPosition();
-					float targetAngle1= Vector3.Angle(p1.ModelTrans.forward, yu1);
-					
+					// Both branches react the same way.
 					setRandomAngle();
 					ChangeState(EPlayerState.fantan);
 					CollisionPlayer(p1);

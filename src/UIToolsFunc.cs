@@ -15,7 +15,6 @@ public  class UIToolsFunc
     /// </summary>
     public static void SetEquipIcon(UITexture texture, int id)
     {
-        var itemconfig = Singleton<DataManager>.Instance.GetItemConfig(id);
         texture.mainTexture = GetSprite(GetEquipIcon(id));
     }
     /// <summary>
@@ -23,7 +22,6 @@ public  class UIToolsFunc
     /// </summary>
     public static void SetEquipIcon(GameObject obj, int id)
     {
-        var itemconfig = Singleton<DataManager>.Instance.GetItemConfig(id);
         UITexture image = obj.GetComponent<UITexture>();
         image.mainTexture = GetSprite(GetEquipIcon(id));
     }

@@ -157,11 +157,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
-
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
