@@ -20,7 +20,7 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
     /// </summary>
     private int[,] wallData;
     /// <summary>
-    /// Side length of one cell in local units. Some lines write 128, 64 and 32 directly, so
+    /// Side length of one cell in local units. Some lines write 64 and 32 directly, so
     /// changing this alone would misalign the floor, shadows and half-width masks.
     /// </summary>
     private int tiledwh = 128;
@@ -70,8 +70,8 @@ public class CreateMapDataTiled : Singleton<CreateMapDataTiled>
         GameObject floor = GameObject.Find("MapRoot/tiled/floor/floor");
         UISprite sp = floor.GetComponent<UISprite>();
         // One sprite covers the whole grid. For example, a 10 x 6 map gives a floor of 1280 x 768.
-        sp.width = columns * 128;
-        sp.height = rows * 128;
+        sp.width = columns * tiledwh;
+        sp.height = rows * tiledwh;
         // Shifts the floor half a cell left and up from the origin, relative to cell centres at (j
         // * 128, -i * 128).
         floor.transform.localPosition = new Vector3(-64f, 64f, 0);

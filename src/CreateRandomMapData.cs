@@ -22,7 +22,7 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
 
         // Only the grid is reset. current_x, current_y and lastDirection keep their values, so a
         // second call starts walking where the previous walk ended.
-        mapdata = new int[25, 25];
+        mapdata = new int[maxwh, maxwh];
         mapdata[current_x, current_y] = 1;
         for (int i = 0; i < 70; i++)
         {
