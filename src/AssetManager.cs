@@ -33,7 +33,7 @@ public class AssetManager : Singleton<AssetManager>
         EAssetType eType = FilePath.GetAssetType(name);
 
         AssetLoadRet Ret = new AssetLoadRet();
-        LoadAssetInfo localInfo = GetLocalAssetFinsishInfo(name);
+        LoadAssetInfo localInfo = GetLocalAssetFinishInfo(name);
 
         if (localInfo != null)
         {
@@ -62,7 +62,7 @@ public class AssetManager : Singleton<AssetManager>
                                                                  loadProgress,
                                                                  callBackParam);
         //如果加载过则添加回调
-        LoadAssetInfo localInfo = GetLocalAssetFinsishInfo(strAssetName);
+        LoadAssetInfo localInfo = GetLocalAssetFinishInfo(strAssetName);
 
         if (localInfo != null)
         {
@@ -137,7 +137,7 @@ public class AssetManager : Singleton<AssetManager>
                                                                  callBackParam);
 
         //如果加载过则添加回调
-        LoadAssetInfo localInfo = GetLocalAssetFinsishInfo(strAssetName);
+        LoadAssetInfo localInfo = GetLocalAssetFinishInfo(strAssetName);
         if (localInfo != null)
         {
             if (localInfo.LoadStatus == ELoadStatus.Delete)
@@ -166,12 +166,12 @@ public class AssetManager : Singleton<AssetManager>
             localInfo.BundleRes = true;
 
 
-            bool loadStreamingAssests = false;
+            bool loadStreamingAssets = false;
             // Lua bundles and the loading UI default to streaming assets, because they must be
             // available before any data files exist.
             if (eType == EAssetType.Lua || strAssetName == "LoadingUI_uipkg")
             {
-                loadStreamingAssests = true;
+                loadStreamingAssets = true;
             }
 
             if (eType == EAssetType.Lua)
@@ -182,17 +182,17 @@ public class AssetManager : Singleton<AssetManager>
                 // copy.
                 if (System.IO.File.Exists(pathluaD))
                 {
-                    loadStreamingAssests = false;
+                    loadStreamingAssets = false;
 
                 }
             }
             string strPath = "file:///" + FilePath.GetDataFilePath(GlobalFunction.GetAssetDocumentPath(eType) + strAssetName
-                                                                      + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssests);
+                                                                      + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssets);
 
-            if (loadStreamingAssests)
+            if (loadStreamingAssets)
             {
                 strPath = FilePath.GetDataFilePath(GlobalFunction.GetAssetDocumentPath(eType) + strAssetName
-                                                                      + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssests);
+                                                                      + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssets);
                 Debug.Log("LoadFromStreaming  strPath=" + strPath);
             }
 
@@ -201,21 +201,21 @@ public class AssetManager : Singleton<AssetManager>
             {
 
                 string stUrl = FilePath.GetDataFilePath(GlobalFunction.GetAssetDocumentPath(eType) + strAssetName
-                                                             + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssests);
+                                                             + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssets);
 
 
                 // A UI package missing from the data folder falls back to streaming assets.
                 if (!FileUtils.FileExists(stUrl))
                 {
 
-                    loadStreamingAssests = true;
+                    loadStreamingAssets = true;
                     strPath = "file:///" + FilePath.GetDataFilePath(GlobalFunction.GetAssetDocumentPath(eType) + strAssetName
-                                                                          + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssests);
+                                                                          + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssets);
 
-                    if (loadStreamingAssests)
+                    if (loadStreamingAssets)
                     {
                         strPath = FilePath.GetDataFilePath(GlobalFunction.GetAssetDocumentPath(eType) + strAssetName
-                                                                              + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssests);
+                                                                              + GlobalFunction.GetResourceSuffix(eType), loadStreamingAssets);
                         Debug.Log("LoadFromStreaming  strPath=" + strPath);
                     }
                 }
@@ -233,7 +233,7 @@ public class AssetManager : Singleton<AssetManager>
     //Delete assets
     public bool DeleteAsset(string sResName, int nId)
     {
-        LoadAssetInfo localInfo = GetLocalAssetFinsishInfo(sResName);
+        LoadAssetInfo localInfo = GetLocalAssetFinishInfo(sResName);
         if (localInfo != null)
         {
             // Returns true only when the release leaves the asset with no remaining references.
@@ -268,7 +268,7 @@ public class AssetManager : Singleton<AssetManager>
 
     public bool DeleteAsset(string sResName)
     {
-        LoadAssetInfo localInfo = GetLocalAssetFinsishInfo(sResName);
+        LoadAssetInfo localInfo = GetLocalAssetFinishInfo(sResName);
         if (localInfo != null)
         {
             int nRet = localInfo.Delete();
@@ -313,7 +313,7 @@ public class AssetManager : Singleton<AssetManager>
     {
         for (int i = 0; i < m_listLoadFinishCallback.Count; ++i)
         {
-            LoadAssetInfo localInfo = GetLocalAssetFinsishInfo(m_listLoadFinishCallback[i]);
+            LoadAssetInfo localInfo = GetLocalAssetFinishInfo(m_listLoadFinishCallback[i]);
             if (localInfo != null)
             {
                 //updata progress
@@ -426,7 +426,7 @@ public class AssetManager : Singleton<AssetManager>
         }
     }
 
-    public LoadAssetInfo GetLocalAssetFinsishInfo(string strName)
+    public LoadAssetInfo GetLocalAssetFinishInfo(string strName)
     {
         if (string.IsNullOrEmpty(strName))
         {

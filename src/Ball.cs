@@ -18,7 +18,7 @@ public class Ball : Singleton<Ball>
     public float moveSpeed = 10.0f;
     public float maxSpeed = 25.0f;
     public float   a = 15.0f;
-    public static int Ridus = 23;
+    public static int Radius = 23;
     public int                                       LastCollisionplayerID;
     public int                                       CollisionTimes;
     public float                                     collisiontime;

@@ -376,7 +376,7 @@ public class BallLogic : Singleton<BallLogic>
                 if (i == k)
                 { continue; }
 
-                if(Vector3.Distance(PlayerList[i].GetPosition(), PlayerList[k].GetPosition())<=Player.Ridus*2)
+                if(Vector3.Distance(PlayerList[i].GetPosition(), PlayerList[k].GetPosition())<=Player.Radius*2)
                 {
                     // Only two moving players heading the same way, within 10 degrees, get
                     // separated. An AI player is turned back first, and if both are human, player
@@ -416,7 +416,7 @@ public class BallLogic : Singleton<BallLogic>
             if (PlayerList[i] == player)
             { continue; }
             // This returns the first other player within two radii, or null if there is none.
-            if (Vector3.Distance(player.GetPosition(), PlayerList[i].GetPosition()) <= Player.Ridus * 2)
+            if (Vector3.Distance(player.GetPosition(), PlayerList[i].GetPosition()) <= Player.Radius * 2)
             {
                 return PlayerList[i];
             }

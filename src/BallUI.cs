@@ -19,7 +19,7 @@ public class BallUI : UILogicBase
 
     public int scoreRed;
 
-    private float changeeffetctime;
+    private float changeEffectTime;
 
     public UnityEngine.Color[] bgColor = new UnityEngine.Color[]
     {
@@ -233,7 +233,7 @@ public class BallUI : UILogicBase
                 // A win banner is skipped if ShowChangeEffect ran less than a second ago, so a
                 // mode change or transition started just before this timer fires is not covered by
                 // a stale result. The panel has already been restored by reinit above either way.
-                if (UnityEngine.Time.time - changeeffetctime < 1f)
+                if (UnityEngine.Time.time - changeEffectTime < 1f)
                 {
                     return;
                 }
@@ -345,7 +345,7 @@ public class BallUI : UILogicBase
 
         // Records when the transition started, for the one-second win-banner check in
         // changeEffect.
-        changeeffetctime = UnityEngine.Time.time;
+        changeEffectTime = UnityEngine.Time.time;
 
         transform.Find("tip/bwin").gameObject.SetActive(false);
         transform.Find("tip/rwin").gameObject.SetActive(false);

@@ -211,7 +211,7 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
 
                 if (mapdata[row, col] == 1)
                 {
-                    mapdata[row, col] = ChekcMoveDirection(row, col);
+                    mapdata[row, col] = CheckMoveDirection(row, col);
                 }
             }
         }
@@ -250,7 +250,7 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
                 {
                     // An empty cell becomes 5 when exactly two of its neighbours are non-zero and
                     // at least one of them still holds 1.
-                    if (ChekcZeroDirection(row, col) == 2)////特殊处理 本废土内腔
+                    if (CheckZeroDirection(row, col) == 2)////特殊处理 本废土内腔
                     {
                         mapdata[row, col] = 5;
                     }
@@ -266,14 +266,14 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
                 // count.
                 if (mapdata[row, col] > 0)
                 {
-                    mapdata[row, col] = ChekcMoveDirection(row, col);
+                    mapdata[row, col] = CheckMoveDirection(row, col);
                 }
             }
         }
 
     }
     //检测那里可以放阻挡
-    int ChekcZeroDirection(int row, int col)
+    int CheckZeroDirection(int row, int col)
     {
         // Returns the number of non-zero orthogonal neighbours, but returns 0 unless one of them
         // equals 1. Neighbours outside the grid count as empty.
@@ -318,7 +318,7 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
         return count;
     }
     //检测墙壁方位
-    int ChekcMoveDirection(int row, int col)
+    int CheckMoveDirection(int row, int col)
     {
         // Returns 0-4, the number of non-zero orthogonal neighbours. Neighbours outside the grid
         // count as empty.

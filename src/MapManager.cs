@@ -254,20 +254,20 @@ public class MapManager : Singleton<MapManager>
         int rows = hang.Length;
         // The column count comes from the first line. A trailing comma on every row, as saveFile
         // writes, adds one extra column of zeros.
-        int cows = hang[0].Split(',').Length;
-        int[,] data = new int[rows, cows];
+        int cols = hang[0].Split(',').Length;
+        int[,] data = new int[rows, cols];
         // Joining the rows with commas gives one flat row-major list, and entry i goes to (i /
         // cols, i % cols). Empty entries and "0" leave the cell at 0.
         mapDataString = mapDataString.Replace("\n", ",");
         string[] datas = mapDataString.Split(',');
-        int total = cows * rows;
+        int total = cols * rows;
         for (int i = 0; i < total; i++)
         {
             if (i < datas.Length)
             {
                 if (datas[i] != "" && datas[i] != "0")
                 {
-                    data[i / cows, i % cows] = Convert.ToInt32(datas[i].Trim());
+                    data[i / cols, i % cols] = Convert.ToInt32(datas[i].Trim());
                 }
             }
             else

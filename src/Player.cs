@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Player {
-	public static int Ridus = 28;
+	public static int Radius = 28;
 	
 	public bool bBlue=false;
 	public Player(int id){
@@ -19,7 +19,7 @@ public class Player {
 	public int ID;
 	
 	int[] headoffset = new int[]{8,8,9 ,9,9,8,8,8,8,8,8,8,8,8};
-	int[] headwidht = new int[]{35,35,35,35,35,35,35,35,35,35,35,35,35,35};
+	int[] headwidth = new int[]{35,35,35,35,35,35,35,35,35,35,35,35,35,35};
 	int[] headheight = new int[]{35,35,49,35,35,35,35,35,35,35,35,35,35};
 	
 	
@@ -136,7 +136,7 @@ public class Player {
 		}
 		// headId indexes all three size tables; GetRandom(1,10) must stay within their length, and
 		// headheight has one entry fewer than the others.
-		headobj.width = headwidht[headId];
+		headobj.width = headwidth[headId];
 		headobj.height = headheight[headId];
 		ModelTrans.Find("head").localPosition = new Vector3(headoffset[headId],0,0);
 		
@@ -429,8 +429,8 @@ public class Player {
 	
 	
 	private void checkCollisionBall(){
-		// Contact distance is both radii plus 3, e.g. 28 + Ball.Ridus + 3.
-		if(Vector3.Distance(this.GetPosition() , Singleton<Ball>.Instance.GetPosition())<Ridus +Ball.Ridus+3){
+		// Contact distance is both radii plus 3, e.g. 28 + Ball.Radius + 3.
+		if(Vector3.Distance(this.GetPosition() , Singleton<Ball>.Instance.GetPosition())<Radius +Ball.Radius+3){
 
 			// When the ball has hit this player more than 3 times within 0.2 seconds, the kick is
 			// skipped so the ball can pass through instead of sticking.

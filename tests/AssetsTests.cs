@@ -78,19 +78,19 @@ public class AssetsTests
             Assert.True(assets.DeleteAsset(name, second.id));
 
             EngineLoop.RunSeconds(GlobalVariable.g_fAssetKeepTime - 1);
-            Assert.NotNull(assets.GetLocalAssetFinsishInfo(name));
-            for (int i = 0; i < 3600 && assets.GetLocalAssetFinsishInfo(name) != null; i++)
+            Assert.NotNull(assets.GetLocalAssetFinishInfo(name));
+            for (int i = 0; i < 3600 && assets.GetLocalAssetFinishInfo(name) != null; i++)
             {
                 EngineLoop.RunFrame();
             }
-            Assert.Null(assets.GetLocalAssetFinsishInfo(name));
+            Assert.Null(assets.GetLocalAssetFinishInfo(name));
 
             // ForceRemoveResource frees at once, but only an asset nothing refers to.
             assets.LoadLocalResource(EAssetType.Txt, name, null, null, null);
             assets.ForceRemoveResource(name);
-            Assert.NotNull(assets.GetLocalAssetFinsishInfo(name));
+            Assert.NotNull(assets.GetLocalAssetFinishInfo(name));
             Unload(name);
-            Assert.Null(assets.GetLocalAssetFinsishInfo(name));
+            Assert.Null(assets.GetLocalAssetFinishInfo(name));
         }
         finally
         {
@@ -167,7 +167,7 @@ public class AssetsTests
                 assets.Update();
             }
             Assert.IsType<Texture>(ResourceManager.Instance.GetObjectResource("bundletest_texturepkg"));
-            Assert.True(assets.GetLocalAssetFinsishInfo("TipUI_uipkg").BundleRes);
+            Assert.True(assets.GetLocalAssetFinishInfo("TipUI_uipkg").BundleRes);
             GameObject tip = PanelManager.Instance.GetPanel(EUILogicType.TipUI);
             Assert.NotNull(tip.transform.Find("bg"));
             GameObject gushi = PanelManager.Instance.GetPanel(EUILogicType.GushiUI);
@@ -175,7 +175,7 @@ public class AssetsTests
 
             PanelManager.Instance.ClosePanel(EUILogicType.TipUI);
             PanelManager.Instance.ClosePanel(EUILogicType.GushiUI);
-            Assert.All(names, n => Assert.Equal(ELoadStatus.Delete, assets.GetLocalAssetFinsishInfo(n).LoadStatus));
+            Assert.All(names, n => Assert.Equal(ELoadStatus.Delete, assets.GetLocalAssetFinishInfo(n).LoadStatus));
         }
         finally
         {

@@ -313,7 +313,7 @@ public class MatchTests
             Assert.Equal(red.ID, blue.LastCollisionplayerID);
             EngineLoop.RunFrames(10);
             Assert.Equal(EPlayerState.fantan, blue.State);
-            Assert.True(Vector3.Distance(blue.GetPosition(), red.GetPosition()) > Player.Ridus * 2);
+            Assert.True(Vector3.Distance(blue.GetPosition(), red.GetPosition()) > Player.Radius * 2);
             EngineLoop.RunSeconds(0.4f);
             Assert.Equal(EPlayerState.go, blue.State);
             Assert.Equal(0f, blue.angle);

@@ -68,7 +68,7 @@ public class TablesTests
     /// </summary>
     private static void Unload(string name)
     {
-        LoadAssetInfo info = AssetManager.Instance.GetLocalAssetFinsishInfo(name);
+        LoadAssetInfo info = AssetManager.Instance.GetLocalAssetFinishInfo(name);
         while (info != null && info.RefCount > 0)
         {
             ResourceManager.Instance.ReleaseResource(name);
