@@ -186,9 +186,7 @@ public class CreateRandomMapData : Singleton<CreateRandomMapData>
                     num++;
                 }
             }
-            {
-                text += "\n";
-            }
+            text += "\n";
         }
         text = text + "\n填充率=" + num * 1.0f / (maxwh * maxwh);
         FileUtils.SaveStringFile(fName, text);

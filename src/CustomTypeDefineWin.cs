@@ -234,7 +234,7 @@ public enum EBuffType
 {
     EBuffType_Null,
     BuffType_Attribute,//属性的
-    BuffType_liuxue, //BuffType_liuxue
+    BuffType_liuxue,
     BuffType_zhongdu,  //中毒
     BuffType_zhibu,  //治不
     BuffType_xuanyun,
@@ -263,24 +263,24 @@ public enum EBuffType
     BuffType_chuchuxiaoxin, // 初初小心技能
     BuffType_mianyiliuxue, // 被夺药加身
     BuffType_mianyizuzhou_mofashanghaijianshao, // 免疫_减少_法术伤害减少
-    BuffType_mianyisiwangmofa,  // BuffType_mianyisiwangmofa
+    BuffType_mianyisiwangmofa,
 
     BuffType_zuzhou,//阻碍
     BuffType_bingdunSkill,//冰盾
-    BuffType_yuezhanyueyong,//BuffType_yuezhanyueyong
+    BuffType_yuezhanyueyong,
 
-    BuffType_xianjing,//BuffType_xianjing
-    BuffType_jinghuajiaqiang,// BuffType_jinghuajiaqiang
+    BuffType_xianjing,
+    BuffType_jinghuajiaqiang,
     BuffType_jingji,
     BuffType_zhiliaojiaqiang,
     BuffType_gedangdunpai,
-    BuffType_shuangshouwuqi,// BuffType_shuangshouwuqi
-    BuffType_xiejiaozhanzi,// BuffType_xiejiaozhanzi
-    BuffType_yanti,	//BuffType_yanti
+    BuffType_shuangshouwuqi,
+    BuffType_xiejiaozhanzi,
+    BuffType_yanti,
 
-    BuffType_tongyongcdjian1,// BuffType_tongyongcdjian1
-   BuffType_jingjipanduan ,//BuffType_jingjipanduan
-   BuffType_ExpDouble,//BuffType_ExpDouble
+    BuffType_tongyongcdjian1,
+   BuffType_jingjipanduan ,
+   BuffType_ExpDouble,
    BuffType_SkillCDjian1,
    BuffType_jiekouke,//接扣
 	BuffType_ranshao,//燃烧
@@ -293,7 +293,7 @@ public enum EHeroSkillType
     EHSkill_penghuo,		//点火
     EHSkill_Cike,			//刺客
     EHSkill_GoldDouble,     //金币翻倍
-    EHSkill_baozha_jianshe, //炸建设 EHSkill_baozha_jianshe
+    EHSkill_baozha_jianshe, //炸建设
     EHSkill_TieJiang,		//铁匠
     EHSkill_Daozei,			//盗贼
     EHSkill_xixuegui,		// 吸血鬼

@@ -56,10 +56,8 @@ public class LogicSceneBase
 
     public void OnLevelLoadEnd(int level)
     {
-        {
-            // OnInit runs only when this is called, not when the scene is created.
-            OnInit();
-        }
+        // OnInit runs only when this is called, not when the scene is created.
+        OnInit();
     }
     public virtual void LoadSceneProgress(float fProgress)
     {
